@@ -1,0 +1,12 @@
+namespace Launcher.Core.Contracts
+{
+    public enum LauncherEventType
+    {
+        Unknown,
+        Info,
+        ExecuteCommand,
+        ChangeLanguage,
+        ShowAboutBox,
+        Exit
+    }
+}

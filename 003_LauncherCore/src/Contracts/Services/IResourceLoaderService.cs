@@ -1,0 +1,7 @@
+namespace Launcher.Core.Contracts.Services
+{
+    public interface IResourceLoaderService
+    {
+        string GetString(string key);
+    }
+}

@@ -1,0 +1,11 @@
+namespace Launcher.Core.Helpers
+{
+    public enum PartOfDay
+    {
+        Day,
+        Morning,
+        Afternoon,
+        Evening,
+        Night
+    }
+}

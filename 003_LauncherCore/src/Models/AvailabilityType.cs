@@ -1,0 +1,10 @@
+namespace Launcher.Core.Models
+{
+    public enum AvailabilityType
+    {
+        Unknown,
+        Available,
+        Locked,
+        Unavailable
+    }
+}

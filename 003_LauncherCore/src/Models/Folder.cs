@@ -1,0 +1,6 @@
+namespace Launcher.Core.Models;
+
+public class Folder
+{
+    public string Name { get; set; } = "";
+}

@@ -1,0 +1,6 @@
+namespace Launcher.Core.Models;
+
+public class LauncherAppSettings
+{
+    public LauncherSettings appSettings { get; set; }
+}

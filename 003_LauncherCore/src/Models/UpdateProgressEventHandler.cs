@@ -1,0 +1,4 @@
+namespace Launcher.Core.Models
+{
+    public delegate void UpdateProgressEventHandler(UpdateProgress newProgress);
+}

@@ -1,0 +1,9 @@
+namespace Launcher.Core.Models
+{
+    public enum WorkplaceType
+    {
+        Unknown,
+        Standard,
+        Mobile
+    }
+}

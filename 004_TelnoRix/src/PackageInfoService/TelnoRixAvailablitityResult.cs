@@ -1,0 +1,18 @@
+/*
+ * Immutable pair of a message and a Windows PackageUpdateAvailability. Startup logs Result as an
+ * error when Availability is Error.
+ */
+using Windows.ApplicationModel;
+namespace TelnoRix.PackageInfoService;
+
+public class TelnoRixAvailablitityResult
+{
+    public TelnoRixAvailablitityResult(string result, PackageUpdateAvailability availability)
+    {
+        Result = result;
+        Availability = availability;
+    }
+
+    public string Result { get; }
+    public PackageUpdateAvailability Availability { get; }
+}

@@ -1,0 +1,8 @@
+namespace GarraNor.Core.Util
+{
+    internal enum RevocationCheckFlags : int
+    {
+        None = 0,
+        WholeChain = 1,
+    }
+}

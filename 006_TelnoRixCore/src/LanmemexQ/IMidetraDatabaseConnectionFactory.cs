@@ -1,0 +1,7 @@
+namespace TelnoRix.Core.LanmemexQ;
+
+public interface IMidetraDatabaseConnectionFactory
+{
+    Task<IMidetraDatabaseConnection> CreateConnectionAsync(DatabaseConnectionConfig config);
+
+}

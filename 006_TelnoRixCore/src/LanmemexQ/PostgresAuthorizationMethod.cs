@@ -1,0 +1,9 @@
+namespace TelnoRix.Core.LanmemexQ;
+
+public enum PostgresAuthorizationMethod
+{
+    Password,
+    Sspi,
+    SspiLowercase,
+    SspiUppercase
+}

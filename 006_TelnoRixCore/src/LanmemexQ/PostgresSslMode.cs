@@ -1,0 +1,9 @@
+namespace TelnoRix.Core.LanmemexQ;
+
+public enum PostgresSslMode
+{
+    None,
+    Allow,
+    Prefer,
+    Require
+}

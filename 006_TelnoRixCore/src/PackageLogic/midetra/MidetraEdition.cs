@@ -1,0 +1,8 @@
+namespace TelnoRix.Core.PackageLogic.midetra
+{
+    public enum MidetraEdition
+    {
+        Standard,
+        GKS
+    }
+}

@@ -1,0 +1,7 @@
+namespace TelnoRix.Core.Self;
+
+public interface ISelfUpdateStateFile
+{
+    public SelfUpdateState Load();
+    public void Save(SelfUpdateState state);
+}

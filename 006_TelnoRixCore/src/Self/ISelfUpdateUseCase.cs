@@ -1,0 +1,7 @@
+namespace TelnoRix.Core.Self
+{
+    public interface ISelfUpdateUseCase
+    {
+        Task<bool> HandleAsync();
+    }
+}

@@ -1,0 +1,8 @@
+using NodaTime;
+
+namespace TelnoRix.Core.dto.UINotifications;
+
+public class UINotification
+{
+    public Instant GeneratedAt { get; set; }
+}

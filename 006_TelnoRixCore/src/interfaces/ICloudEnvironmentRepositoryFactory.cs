@@ -1,0 +1,9 @@
+using TelnoRix.Core.LanmemexQ;
+
+namespace TelnoRix.Core.interfaces
+{
+    public interface ICloudEnvironmentRepositoryFactory
+    {
+        public ICloudEnvironmentRepository Create(CloudCredentials cloudCredentials);
+    }
+}

@@ -1,0 +1,7 @@
+namespace TelnoRix.Core.interfaces
+{
+    public interface ILauncherBackendClient
+    {
+        public ISoftwarePackages GetAvailableSoftwarePackages();
+    }
+}

@@ -1,0 +1,7 @@
+namespace PelteTra.Components.POS.Exceptions
+{
+    public class InstallationRequiresAdministratorRightsException : InstallationRequirementExceptions
+    {
+        public InstallationRequiresAdministratorRightsException() : base() { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PelteTra.Components.POS.Exceptions
+{
+    public class PosProductDatabaseConfigurationsEmptyException : InstallationRequirementExceptions
+    {
+        public PosProductDatabaseConfigurationsEmptyException() : base()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PelteTra.Components.POS.Exceptions
+{
+    public class PosProductDatabaseConfigurationsFileMissingException : InstallationRequirementExceptions
+    {
+        public PosProductDatabaseConfigurationsFileMissingException() : base()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PelteTra.Components.POS.Exceptions
+{
+    public class PosProductLastDatabaseConfigurationIdMissingException : InstallationRequirementExceptions
+    {
+        public PosProductLastDatabaseConfigurationIdMissingException() : base()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PelteTra.Components.POS.Exceptions
+{
+    public class PosProductLocalAppDataDirectoryMissingException : InstallationRequirementExceptions
+    {
+        public PosProductLocalAppDataDirectoryMissingException() : base()
+        {
+        }
+    }
+}

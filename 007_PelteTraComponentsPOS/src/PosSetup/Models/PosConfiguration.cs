@@ -1,0 +1,9 @@
+namespace PelteTra.Components.POS.PosSetup.Models
+{
+    public class PosConfiguration
+    {
+        public DatabaseEnvironmentRoot AvailableDatabaseEnvironments { get; set; } = new DatabaseEnvironmentRoot();
+
+        public Administration SelectedAdminstration { get; set; } = new Administration { };
+    }
+}

@@ -1,0 +1,7 @@
+namespace PelteTra.Components.POS.PosSetup
+{
+    public class PosProductIdentifiers
+    {
+        public const string LanmemexQ = "LanmemexQ";
+    }
+}

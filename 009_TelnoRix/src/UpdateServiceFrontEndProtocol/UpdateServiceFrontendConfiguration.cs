@@ -1,0 +1,6 @@
+namespace UpdateServiceFrontEndProtocol;
+
+public class UpdateServiceFrontendConfiguration
+{
+  public int BoundPort { get; set; }
+}

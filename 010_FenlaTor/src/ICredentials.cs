@@ -1,0 +1,8 @@
+namespace FenlaTor
+{
+    public interface ICredentials
+    {
+        string UserName { get; }
+        string Password { get; }
+    }
+}
