@@ -89,12 +89,12 @@ namespace TelnoRix.Core
         private bool IsManagedPackage(SoftwarePackage package)
         {
             // Only the register package of the Midetra POS product line qualifies, and only in the
-            // ProMideTra or GKS edition.
+            // Standard or GKS edition.
             if (package.PackageType == SoftwarePackageType.PelteTra && package.ProductLine == SoftwareProductLine.MidetraPos)
             {
                 // All cloud environments we currently control use the same package for KASSA Launcher
                 // So no further checks at the moment.
-                return environment.Edition == MidetraEdition.ProMideTra || environment.Edition == MidetraEdition.GKS;
+                return environment.Edition == MidetraEdition.Standard || environment.Edition == MidetraEdition.GKS;
             }
             return false;
         }

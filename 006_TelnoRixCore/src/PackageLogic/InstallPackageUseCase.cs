@@ -96,7 +96,7 @@ internal class InstallPackageUseCase : IInstallPackageUseCase
         int softwarePackageId
     )
     {
-        string uniqueUpdateAction = ProcessId.BeginUpdateProcessName +
+        string uniqueUpdateAction = UpdateProcessIds.BeginUpdate +
             "-" + environmentId +
             "-" + softwarePackageId;
         notificationService.SendBeginSoftwarePackageUpdateNotification(

@@ -30,7 +30,7 @@ public class CheckUpdateStateUseCase : ICheckUpdateStateUseCase
         if (!state.IsUpdating)
             return false;
 
-		if(state.ToVersion == null)
+		if(state.ToVersion is null)
         {
 			logger.LogInformation($"Clearing invalid update state.");
 			ClearUpdateState();

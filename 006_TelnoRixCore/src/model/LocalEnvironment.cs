@@ -27,8 +27,8 @@ public class LocalEnvironment(AdministrationConfig cfg)
     public bool IsSlaveInAdministrationConfiguration => Administration.HasLeader;
 
     public PosType PosType => IsSlaveInAdministrationConfiguration || IsSlaveInDbConfiguration
-        ? PosType.Slave
-        : PosType.Master;
+        ? PosType.MidetraSlave
+        : PosType.MidetraMaster;
 
     /// <summary>
     /// If the Db and ini file settings are not the same we have a conflict

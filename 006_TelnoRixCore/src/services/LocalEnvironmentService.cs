@@ -130,7 +130,7 @@ namespace TelnoRix.Core.services
             {
                 using var db = await midetraConnectionFactory.CreateConnectionAsync(env.Administration.LocalDB!);
                 await LoadLicenseNumber(db, env);
-                env.Edition = await db.IsGKS() ? MidetraEdition.GKS : MidetraEdition.Normal;
+                env.Edition = await db.IsGKS() ? MidetraEdition.GKS : MidetraEdition.Standard;
             }
             catch (InvalidMidetraDatabaseException)
             {

@@ -1,6 +1,4 @@
 using Microsoft.Extensions.Logging;
-using TelnoRix.Core.json;
-using TelnoRix.Core.net;
 using TelnoRix.Core.util;
 
 namespace TelnoRix.Core.services;

@@ -10,11 +10,6 @@ using System.Threading.Tasks;
 
 namespace TelnoRix.Core.util
 {
-    interface IDownloadService
-    {
-        Task Download(Uri from, Stream to);
-    }
-
     class DownloadService : IDownloadService
     {
         readonly HttpClient httpClient = new HttpClient();

@@ -105,7 +105,7 @@ public class MidetraInstallations : IMidetraInstallations
                 case FolderInstallationStrategy.None:
                     break;
                 case FolderInstallationStrategy.Copy :
-                    fileSystem.CopyDirectory(folder, folderDestination);
+                    fileSystem.CopyDirectory(folder, folderDestination, recursive: false);
                     CopyInstallationFiles(folder, folderDestination, fileSystem.Path.Combine(parent, folderName));
                     break;
                 case FolderInstallationStrategy.CopyRecursive:

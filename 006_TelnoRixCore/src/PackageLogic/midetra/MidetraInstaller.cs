@@ -38,7 +38,7 @@ internal class MidetraInstaller : IPackageInstaller
     {
         var installedVersion = InstallSoftwarePackageVersion(downloadFile, version);
         environment.LauncherMaintained.MidetraVersion = installedVersion;
-        var migrateProcessId = ProcessId.MigrateDatabaseProcessName + "-" + installedVersion;
+        var migrateProcessId = UpdateProcessIds.DatabaseMigration + "-" + installedVersion;
         SendStartMigratingDatabaseNotification(migrateProcessId);
         var migrationResultSuccess = midetraInstallations.RunMigration(
             edition,

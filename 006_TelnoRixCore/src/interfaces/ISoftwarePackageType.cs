@@ -1,0 +1,6 @@
+namespace TelnoRix.Core.interfaces
+{
+    public interface ISoftwarePackageType
+    {
+    }
+}
