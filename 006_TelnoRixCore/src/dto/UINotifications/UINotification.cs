@@ -4,5 +4,5 @@ namespace TelnoRix.Core.dto.UINotifications;
 
 public class UINotification
 {
-    public Instant GeneratedAt { get; set; }
+    public Instant GeneratedAt { get; set; } = SystemClock.Instance.GetCurrentInstant();
 }
