@@ -136,10 +136,9 @@ public static class Program
 
     private static bool CheckElevatedMode()
     {
-        var windowsPrinciple = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-        // Checks the current token for the Administrator role. Under UAC, a process that is not
-        // elevated gets false here even when the user is an administrator.
-        var elevatedMode = windowsPrinciple.IsInRole(WindowsBuiltInRole.Administrator);
+        // Elevated on Windows (under UAC, a process that is not elevated gets false here even when
+        // the user is an administrator), root elsewhere.
+        var elevatedMode = Environment.IsPrivilegedProcess;
         if (!elevatedMode)
         {
             // logfile is not known yet.. so we do log here

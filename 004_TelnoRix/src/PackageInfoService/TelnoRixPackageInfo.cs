@@ -71,6 +71,10 @@ namespace TelnoRix.PackageInfoService
     public static global::Windows.ApplicationModel.Package? FindUpdateServicePackage()
     {
       global::Windows.ApplicationModel.Package? updateServicePackage;
+      if (!OperatingSystem.IsWindows())
+      {
+        return null; // no package manager off Windows
+      }
 
       var packageManager = new global::Windows.Management.Deployment.PackageManager();
       var packages = packageManager.FindPackagesForUser(string.Empty).ToList();
@@ -103,6 +107,10 @@ namespace TelnoRix.PackageInfoService
 
     public static string InstalledPackages()
     {
+      if (!OperatingSystem.IsWindows())
+      {
+        return string.Empty;
+      }
       var packageManager = new PackageManager();
       var packages = packageManager.FindPackagesForUser(string.Empty).ToList();
       var systemPackages = packageManager.FindPackages().ToList();
