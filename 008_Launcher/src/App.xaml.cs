@@ -47,6 +47,8 @@ using Microsoft.UI.Xaml;
 
 using FenlaTor;
 
+using TelnoRix;
+
 using TelnoRix.Core.PackageLogic;
 
 using TelnoRix.Core.services;

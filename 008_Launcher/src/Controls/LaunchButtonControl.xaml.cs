@@ -1,6 +1,4 @@
 using Autofac;
-using CommunityToolkit.WinUI.UI.Controls;
-using CommunityToolkit.WinUI.UI.Media;
 using Launcher.Core.Configuration;
 using Launcher.Core.Contracts;
 using Launcher.Core.Exceptions;

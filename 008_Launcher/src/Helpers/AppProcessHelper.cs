@@ -2,7 +2,6 @@
  * Brings an already running process's main window to the front, restoring it first if it is
  * minimized so it does not stay collapsed on the taskbar.
  */
-using CommunityToolkit.WinUI;
 
 using Launcher.Contracts.Services;
 

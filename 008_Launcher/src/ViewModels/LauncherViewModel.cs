@@ -845,7 +845,7 @@ namespace Launcher.ViewModels
 
         private void SelfUpdateWorker_DoWork(object? sender, DoWorkEventArgs e)
         {
-            Package installed = LauncherPackageInfoHelper.GetLauncherAppPackageOrCurrent();
+            Windows.ApplicationModel.Package installed = LauncherPackageInfoHelper.GetLauncherAppPackageOrCurrent();
             try
             {
                 AppInstallerInfo installerInfo = installed.GetAppInstallerInfo();
@@ -918,7 +918,7 @@ namespace Launcher.ViewModels
 
         private static void RestartApp()
         {
-            AppInstance.Restart("");
+            Microsoft.Windows.AppLifecycle.AppInstance.Restart("");
         }
 
         private void CheckSelfUpdateCompleted(object? sender, RunWorkerCompletedEventArgs e)
@@ -962,8 +962,8 @@ namespace Launcher.ViewModels
 
         private void CheckSelfUpdateAvailability(object? sender, DoWorkEventArgs e)
         {
-            Package package = Package.Current;
-            Package? launcherPackage = LauncherPackageInfoHelper.TryFindLauncherAppPackage();
+            Windows.ApplicationModel.Package package = Windows.ApplicationModel.Package.Current;
+            Windows.ApplicationModel.Package? launcherPackage = LauncherPackageInfoHelper.TryFindLauncherAppPackage();
             if (launcherPackage != null)
             {
                 package = launcherPackage;

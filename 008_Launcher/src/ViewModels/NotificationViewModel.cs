@@ -28,7 +28,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
     private bool disposedValue;
     private PosEnvironment selectedEnvironment;
     private Update selectedUpdate;
-    private FileSystem _fileSystem;
+    private IFileSystem _fileSystem;
 
     private const int SW_RESTORE = 9;
 
@@ -71,7 +71,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
 
     public NotificationViewModel(UpdateServiceClientService frontendClient)
     {
-        _fileSystem = App.Container.Resolve<FileSystem>();
+        _fileSystem = App.Container.Resolve<IFileSystem>();
         this.frontendClient = frontendClient;
         _ = LoadEnvironmentsAsync();
         _ = ReceiveNotifications(cancelReceiver.Token);
@@ -211,7 +211,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
                     Source.Add(new NotificationItem()
                     { Message = notification.Message.Message });
                     break;
-                case Notification.NotifyOneofCase.UpdateProgress:
+                case Notification.NotifyOneofCase.Progress:
                     break;
                 default:
                     break;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Autofac;
 using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.WinUI.UI;
 using Launcher.Contracts.Services;
 using Launcher.Core.Contracts;
 using Launcher.Core.Contracts.Services;

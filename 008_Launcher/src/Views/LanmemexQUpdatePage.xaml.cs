@@ -1,5 +1,4 @@
 using Autofac;
-using CommunityToolkit.WinUI.UI.Controls;
 using Launcher.Core.Models;
 using Launcher.ViewModels;
 using Microsoft.UI.Xaml;

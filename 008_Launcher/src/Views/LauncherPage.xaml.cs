@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Autofac;
-using CommunityToolkit.WinUI.UI.Animations;
 using Launcher.Controls;
 using Launcher.Core.Contracts;
 using Launcher.Core.Contracts.Services;

@@ -18,7 +18,7 @@ public sealed partial class ReleaseNotesPage : Page
 
     private void ViewModel_OnWebViewEvent(WebViewEvent webViewEvent)
     {
-        if (webViewEvent == WebViewEvent.BackEvent)
+        if (webViewEvent == WebViewEvent.GoBack)
         {
             ReleaseNotesWebView.GoBack();
         }

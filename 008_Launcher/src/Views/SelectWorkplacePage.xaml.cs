@@ -1,4 +1,3 @@
-using CommunityToolkit.WinUI.UI.Controls;
 using Autofac;
 using Launcher.Core.Contracts;
 using Launcher.Core.Models;

@@ -59,7 +59,7 @@ public sealed partial class SettingsPage
     {
         App.Container.Resolve<INavigationService>()
                      .NavigateToCommand(typeof(LauncherViewModel).FullName ?? "",
-                                        "");
+                                        "", false);
     }
 
     private void RemoteAssistancePathInput_TextChanged(object sender, TextChangedEventArgs e)
@@ -81,7 +81,7 @@ public sealed partial class SettingsPage
             App.Container.Resolve<INavigationService>()
                 .NavigateToCommand(typeof(DealerLoginViewModel).FullName
                                    ?? "",
-                                   "");
+                                   "", false);
 
         }
     }

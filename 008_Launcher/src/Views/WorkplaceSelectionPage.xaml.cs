@@ -20,8 +20,6 @@ public partial class WorkplaceSelectionPage : Page
     public WorkplaceSelectionPage()
     {
         PageResourceLoader = new Microsoft.Windows.ApplicationModel.Resources.ResourceLoader();
-
-        InitializeComponent();
     }
 
     public async Task<ContentDialogResult> ShowAbortWorkplaceSelection()
