@@ -31,7 +31,7 @@ public class Kms(JsonObject data, Caller caller)
                 ("Query", "environments") => ResolveObject("Environments", field.Selection),
                 ("Query", "packages") => ResolveObject("Packages", field.Selection),
                 ("Environments", "get") => Select(Environment(), field.Selection),
-                ("Packages", "getPackages") => Select(new JsonArray(Environment()["packageIds"]!.AsArray()
+                ("Packages", "getPackages") => Select(new JsonArray(LinkedEnvironment()["packageIds"]!.AsArray()
                     .Select(id => (JsonNode?)PackageView(Package((int)id!))).ToArray()), field.Selection),
                 ("Packages", "getLatestPackageRelease") => Select(LatestRelease(field.Arguments), field.Selection),
                 ("Packages", "getUpdateChannels") => Select(UpdateChannels(field.Arguments), field.Selection),
@@ -53,12 +53,15 @@ public class Kms(JsonObject data, Caller caller)
         _ => value.DeepClone()
     };
 
-    private JsonObject Environment()
+    /// <summary>The caller's environment, or null for a user that no environment is linked to.</summary>
+    private JsonObject? Environment()
     {
         var user = caller.User ?? throw new GraphQLFault("Authentication required", "authorization");
-        return Items("environments").FirstOrDefault(e => (long)e["id"]! == (long)user["environmentId"]!)
-            ?? throw new GraphQLFault("No environment for this user", "not_found");
+        return Items("environments").FirstOrDefault(e => (long)e["id"]! == (long)user["environmentId"]!);
     }
+
+    private JsonObject LinkedEnvironment() =>
+        Environment() ?? throw new GraphQLFault("No environment for this user", "not_found");
 
     /// <summary>A package the caller may see: a public one, or one in the caller's environment.</summary>
     private JsonObject Package(int id)
@@ -66,7 +69,7 @@ public class Kms(JsonObject data, Caller caller)
         var package = Items("packages").FirstOrDefault(p => (int)p["id"]! == id)
             ?? throw new GraphQLFault($"Package {id} not found", "not_found");
         if ((bool?)package["public"] == true) return package;
-        if (Environment()["packageIds"]!.AsArray().Any(p => (int)p! == id)) return package;
+        if (LinkedEnvironment()["packageIds"]!.AsArray().Any(p => (int)p! == id)) return package;
         throw new GraphQLFault($"Package {id} not found", "not_found");
     }
 

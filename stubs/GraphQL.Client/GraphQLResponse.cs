@@ -29,23 +29,23 @@ public class GraphQLError
     /// so that an entry compares equal to a pair such as ("code", "authorization").
     /// </summary>
     [JsonConverter(typeof(ExtensionsConverter))]
-    public Dictionary<string, object?>? Extensions { get; set; }
+    public Dictionary<string, object>? Extensions { get; set; }
 
-    private class ExtensionsConverter : JsonConverter<Dictionary<string, object?>>
+    private class ExtensionsConverter : JsonConverter<Dictionary<string, object>>
     {
-        public override Dictionary<string, object?>? Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+        public override Dictionary<string, object>? Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
         {
-            return ToPlain(JsonElement.ParseValue(ref reader)) as Dictionary<string, object?>;
+            return ToPlain(JsonElement.ParseValue(ref reader)) as Dictionary<string, object>;
         }
 
-        public override void Write(Utf8JsonWriter writer, Dictionary<string, object?> value, JsonSerializerOptions options)
+        public override void Write(Utf8JsonWriter writer, Dictionary<string, object> value, JsonSerializerOptions options)
         {
-            JsonSerializer.Serialize<IDictionary<string, object?>>(writer, value, options);
+            JsonSerializer.Serialize<IDictionary<string, object>>(writer, value, options);
         }
 
         private static object? ToPlain(JsonElement element) => element.ValueKind switch
         {
-            JsonValueKind.Object => element.EnumerateObject().ToDictionary(p => p.Name, p => ToPlain(p.Value)),
+            JsonValueKind.Object => element.EnumerateObject().ToDictionary(p => p.Name, p => ToPlain(p.Value)!),
             JsonValueKind.Array => element.EnumerateArray().Select(ToPlain).ToList(),
             JsonValueKind.String => element.GetString(),
             JsonValueKind.Number => element.TryGetInt64(out var l) ? l : element.GetDouble(),

@@ -57,7 +57,7 @@ class KmsClient
         }
         catch (HttpRequestException exception)
         {
-            throw new KmsException("KMS Communication failure", exception);
+            throw new HttpRequestException("KMS Communication failure", exception);
         }
     }
 

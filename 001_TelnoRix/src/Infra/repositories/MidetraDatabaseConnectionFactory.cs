@@ -18,7 +18,7 @@ class MidetraDatabaseConnectionFactory : IMidetraDatabaseConnectionFactory
             await dbConnection.OpenAsync();
             return new MidetraDatabaseConnection(dbConnection);
         }
-        catch (PostgresException exception)
+        catch (NpgsqlException exception)
         {
             throw new MidetraDatabaseConnectException("", exception);
         }

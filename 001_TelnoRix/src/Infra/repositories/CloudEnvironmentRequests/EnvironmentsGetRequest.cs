@@ -27,7 +27,7 @@ static class EnvironmentsGetRequest
         
         if (resp.Environments?.Get == null)
         {
-            throw new RuntimeException("Unexpected null value in result");
+            throw new NotFoundException("Unexpected null value in result");
         }
         return resp.Environments.Get;
     }

@@ -50,6 +50,7 @@ query {
         public int Id {get;set;}
         public string Name {get;set;} = String.Empty;
         public string Description {get;set;} = String.Empty;
+        public string Publisher {get;set;} = String.Empty;
         public string Logo {get;set;} = String.Empty;
         public string Policies {get;set;} = String.Empty;
     }
