@@ -155,7 +155,11 @@ public partial class App : Application
             // Only an ExitAppInstanceException thrown here reaches the outer catch and exits. The
             // same exception thrown during container build or activation would be caught by the
             // inner catch and shown as a crash.
-            AppRedirection.EnsureSingleInstance();
+            // A launch that was handed on to the running instance ends here.
+            if (AppRedirection.EnsureSingleInstance())
+            {
+                throw new Core.Exceptions.ExitAppInstanceException();
+            }
 
             try
             {
