@@ -327,7 +327,7 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
 
         /// <summary>Field number for the "packageType" field.</summary>
         public const int PackageTypeFieldNumber = 5;
-        private global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType packageType_ = global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Msi;
+        private global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType packageType_ = global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Peltetra;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
         public global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType PackageType {
@@ -339,7 +339,7 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
 
         /// <summary>Field number for the "productLine" field.</summary>
         public const int ProductLineFieldNumber = 6;
-        private global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine productLine_ = global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Unknown;
+        private global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine productLine_ = global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Notspecified;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
         public global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine ProductLine {
@@ -378,8 +378,8 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
             if (Name.Length != 0) hash ^= Name.GetHashCode();
             if (Publisher.Length != 0) hash ^= Publisher.GetHashCode();
             if (Description.Length != 0) hash ^= Description.GetHashCode();
-            if (PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Msi) hash ^= PackageType.GetHashCode();
-            if (ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Unknown) hash ^= ProductLine.GetHashCode();
+            if (PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Peltetra) hash ^= PackageType.GetHashCode();
+            if (ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Notspecified) hash ^= ProductLine.GetHashCode();
             if (_unknownFields != null) {
                 hash ^= _unknownFields.GetHashCode();
             }
@@ -414,11 +414,11 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
                 output.WriteRawTag(34);
                 output.WriteString(Description);
             }
-            if (PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Msi) {
+            if (PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Peltetra) {
                 output.WriteRawTag(40);
                 output.WriteEnum((int) PackageType);
             }
-            if (ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Unknown) {
+            if (ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Notspecified) {
                 output.WriteRawTag(48);
                 output.WriteEnum((int) ProductLine);
             }
@@ -442,10 +442,10 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
             if (Description.Length != 0) {
                 size += 1 + pb::CodedOutputStream.ComputeStringSize(Description);
             }
-            if (PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Msi) {
+            if (PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Peltetra) {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) PackageType);
             }
-            if (ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Unknown) {
+            if (ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Notspecified) {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ProductLine);
             }
             if (_unknownFields != null) {
@@ -471,10 +471,10 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
             if (other.Description.Length != 0) {
                 Description = other.Description;
             }
-            if (other.PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Msi) {
+            if (other.PackageType != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwarePackageType.Peltetra) {
                 PackageType = other.PackageType;
             }
-            if (other.ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Unknown) {
+            if (other.ProductLine != global::TelnoRix.UpdateServiceFrontendProtocol.SoftwareProductLine.Notspecified) {
                 ProductLine = other.ProductLine;
             }
             _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);

@@ -77,7 +77,7 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
 
         private static string GetCommonAppDataFolder()
         {
-            string commonAppFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            string commonAppFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
             return commonAppFolder;
         }
 

@@ -131,7 +131,7 @@ namespace TelnoRix.UpdateServiceFrontendProtocol {
 
     /// <summary>Field number for the "pos_type" field.</summary>
     public const int PosTypeFieldNumber = 5;
-    private global::TelnoRix.UpdateServiceFrontendProtocol.PosType posType_ = global::TelnoRix.UpdateServiceFrontendProtocol.PosType.Unknown;
+    private global::TelnoRix.UpdateServiceFrontendProtocol.PosType posType_ = global::TelnoRix.UpdateServiceFrontendProtocol.PosType.MidetraMaster;
     /// <summary>
     /// The Point of Sale environment type for the environment
     /// </summary>
@@ -162,7 +162,7 @@ namespace TelnoRix.UpdateServiceFrontendProtocol {
 
     /// <summary>Field number for the "midetra_edition" field.</summary>
     public const int MidetraEditionFieldNumber = 7;
-    private global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition midetraEdition_ = global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Unknown;
+    private global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition midetraEdition_ = global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Standard;
     /// <summary>
     /// The Q-Line software edition of the environment
     /// </summary>
@@ -284,9 +284,9 @@ namespace TelnoRix.UpdateServiceFrontendProtocol {
       if (Name.Length != 0) hash ^= Name.GetHashCode();
       if (OnlineAccessCode.Length != 0) hash ^= OnlineAccessCode.GetHashCode();
       if (workplace_ != null) hash ^= Workplace.GetHashCode();
-      if (PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.Unknown) hash ^= PosType.GetHashCode();
+      if (PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.MidetraMaster) hash ^= PosType.GetHashCode();
       hash ^= issues_.GetHashCode();
-      if (MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Unknown) hash ^= MidetraEdition.GetHashCode();
+      if (MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Standard) hash ^= MidetraEdition.GetHashCode();
       if (DatabaseUuid.Length != 0) hash ^= DatabaseUuid.GetHashCode();
       if (MidetraBinPath.Length != 0) hash ^= MidetraBinPath.GetHashCode();
       if (midetraVersion_ != null) hash ^= MidetraVersion.GetHashCode();
@@ -331,12 +331,12 @@ namespace TelnoRix.UpdateServiceFrontendProtocol {
         output.WriteRawTag(34);
         output.WriteMessage(Workplace);
       }
-      if (PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.Unknown) {
+      if (PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.MidetraMaster) {
         output.WriteRawTag(40);
         output.WriteEnum((int) PosType);
       }
       issues_.WriteTo(ref output, _repeated_issues_codec);
-      if (MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Unknown) {
+      if (MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Standard) {
         output.WriteRawTag(56);
         output.WriteEnum((int) MidetraEdition);
       }
@@ -378,11 +378,11 @@ namespace TelnoRix.UpdateServiceFrontendProtocol {
       if (workplace_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(Workplace);
       }
-      if (PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.Unknown) {
+      if (PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.MidetraMaster) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) PosType);
       }
       size += issues_.CalculateSize(_repeated_issues_codec);
-      if (MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Unknown) {
+      if (MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Standard) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) MidetraEdition);
       }
       if (DatabaseUuid.Length != 0) {
@@ -425,11 +425,11 @@ namespace TelnoRix.UpdateServiceFrontendProtocol {
         }
         Workplace.MergeFrom(other.Workplace);
       }
-      if (other.PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.Unknown) {
+      if (other.PosType != global::TelnoRix.UpdateServiceFrontendProtocol.PosType.MidetraMaster) {
         PosType = other.PosType;
       }
       issues_.Add(other.issues_);
-      if (other.MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Unknown) {
+      if (other.MidetraEdition != global::TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Standard) {
         MidetraEdition = other.MidetraEdition;
       }
       if (other.DatabaseUuid.Length != 0) {
