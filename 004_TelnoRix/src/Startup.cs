@@ -125,6 +125,7 @@ public class Startup
         // AsSelf is needed because ScheduleUpdateCheckJob resolves UpdateCheckJob by its concrete
         // type.
         builder.RegisterType<UpdateCheckJob>().InstancePerDependency().AsSelf();
+        builder.RegisterType<Core.JobScheduler.PeriodicJobScheduler>().SingleInstance().As<Core.JobScheduler.IJobScheduler>();
 
         builder.RegisterType<SetCultureUseCase>().SingleInstance().As<ISetCultureUseCase>();
     }

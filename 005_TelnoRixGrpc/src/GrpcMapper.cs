@@ -9,6 +9,9 @@ using ProgressNotification = TelnoRix.UpdateServiceFrontendProtocol.ProgressNoti
 using ResultNotification = TelnoRix.UpdateServiceFrontendProtocol.ResultNotification;
 using PosNumber = TelnoRix.UpdateServiceFrontendProtocol.PosNumber;
 using VersionNumber = TelnoRix.UpdateServiceFrontendProtocol.VersionNumber;
+using WorkplaceDetails = TelnoRix.UpdateServiceFrontendProtocol.WorkplaceDetails;
+using LicenseDetails = TelnoRix.UpdateServiceFrontendProtocol.LicenseDetails;
+using LocalEnvironmentIssue = TelnoRix.UpdateServiceFrontendProtocol.LocalEnvironmentIssue;
 
 namespace TelnoRix.Grpc;
 
@@ -115,8 +118,8 @@ public abstract class GrpcMapper
                    Description = package.Description,
                    Name = package.Name,
                    Publisher = package.Publisher,
-                   PackageType = package.PackageType,
-                   ProductLine = package.ProductLine
+                   PackageType = (SoftwarePackageType)package.PackageType,
+                   ProductLine = (SoftwareProductLine)package.ProductLine
                };
     }
     private static SoftwarePackage MapSoftwarePackage(PackageUpdateInfo package)
@@ -127,8 +130,8 @@ public abstract class GrpcMapper
                    Description = package.SoftwarePackageDescription,
                    Name = package.SoftwarePackageName,
                    Publisher = package.Publisher,
-                   PackageType = package.PackageType,
-                   ProductLine = package.ProductLine
+                   PackageType = (SoftwarePackageType)package.PackageType,
+                   ProductLine = (SoftwareProductLine)package.ProductLine
                };
     }
 
@@ -146,7 +149,7 @@ public abstract class GrpcMapper
                                               WorkplaceName = env.LocalWorkplaceDetails?.WorkplaceName ?? "",
                                               WorkplaceTypeId = env.LocalWorkplaceDetails?.WorkplaceTypeId ?? ""
                                           },
-                              MidetraEdition = env.Edition,
+                              MidetraEdition = (MidetraEdition)env.Edition,
                               DatabaseUuid = ByteString.CopyFrom(env.Administration.Id.ToByteArray()),
                               MidetraBinPath = env.MidetraPath ?? "",
                               MidetraVersion = MapVersionNumber(env.MidetraVersion),
@@ -189,7 +192,7 @@ public abstract class GrpcMapper
     public static VersionResponse MapVersionResponse(Core.model.VersionNumber? versionNumber)
     {
         VersionResponse versionResponse;
-        if (versionNumber == null)
+        if (versionNumber is null)
         {
             versionResponse = new VersionResponse()
                               {
