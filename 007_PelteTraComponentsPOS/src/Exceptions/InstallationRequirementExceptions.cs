@@ -1,5 +1,4 @@
 using PelteTra.Components.POS.Contracts;
-using PelteTra.Components.POS.ResourceMessage;
 
 namespace PelteTra.Components.POS.Exceptions
 {

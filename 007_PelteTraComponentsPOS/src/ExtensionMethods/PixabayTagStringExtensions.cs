@@ -1,4 +1,4 @@
-namespace ExtensionMethods
+namespace PelteTra.Components.POS.ExtensionMethods
 {
     public static class PixabayTagStringExtensions
     {

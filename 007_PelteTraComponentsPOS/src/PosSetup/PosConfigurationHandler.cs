@@ -27,6 +27,10 @@ namespace PelteTra.Components.POS.PosSetup
             {
                 return false;
             }
+            catch (PosProductDirectoryMissingException)
+            {
+                return false;
+            }
         }
 
         public static DatabaseEnvironmentRoot GetPosDatabaseEnvirionments(string posProductIdentifier)
