@@ -1,0 +1,129 @@
+using Google.Protobuf.WellKnownTypes;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using TelnoRix.Core.interfaces;
+using TelnoRix.Core.JobScheduler;
+using TelnoRix.Core.services;
+using TelnoRix.Core.util;
+using TelnoRix.UpdateServiceFrontendProtocol;
+using UpdateServiceFrontEnd;
+
+namespace TelnoRix.Tests;
+
+/// <summary>
+/// The update service as Program builds it (its appsettings.json, Startup, Autofac container, FrontendServer),
+/// started in this process on a free loopback port; the client connects through the port file, as the launcher does.
+/// </summary>
+public sealed class RunningService : IAsyncLifetime
+{
+    public IHost Host { get; private set; } = null!;
+    public int Port { get; private set; }
+    public UpdateServiceFrontendService.UpdateServiceFrontendServiceClient Client { get; private set; } = null!;
+
+    public async Task InitializeAsync()
+    {
+        Host = Program.CreateHostBuilder([])
+            .ConfigureAppConfiguration(config => config.AddInMemoryCollection(new Dictionary<string, string?>
+            {
+                ["Kestrel:Endpoints:Grpc:Url"] = "http://127.0.0.1:0",
+            }))
+            .Build();
+        await Host.StartAsync();
+        var address = Host.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.Single();
+        Port = new Uri(address).Port;
+        // the port file is written once the host has started
+        for (var waited = 0; UpdateServiceGrpcChannelProvider.GetBoundPort() != Port && waited < 100; waited++)
+        {
+            await Task.Delay(100);
+        }
+        Client = new UpdateServiceFrontendService.UpdateServiceFrontendServiceClient(new UpdateServiceGrpcChannelProvider().GetChannel());
+    }
+
+    public async Task DisposeAsync()
+    {
+        await Host.StopAsync();
+        Host.Dispose();
+    }
+}
+
+public class ServiceTests(RunningService service) : IClassFixture<RunningService>
+{
+    [Fact]
+    public void PortFileHoldsTheListeningPort()
+    {
+        Assert.Equal(service.Port, UpdateServiceGrpcChannelProvider.GetBoundPort());
+    }
+
+    [Fact]
+    public async Task GetVersionAnswersTheProgramsVersion()
+    {
+        var version = await service.Client.GetVersionAsync(new Empty());
+
+        Assert.Equal(System.Reflection.Assembly.GetEntryAssembly()!.GetName().Version,
+            new Version(version.Major, version.Minor, version.Build, version.Revision));
+    }
+
+    [Fact]
+    public async Task SetCultureTakesAKnownCultureAndRejectsAnInvalidName()
+    {
+        var known = await service.Client.SetCultureAsync(new SetCultureRequest { CultureInfoName = "nl-NL" });
+        var rejected = await service.Client.SetCultureAsync(new SetCultureRequest { CultureInfoName = "no culture!" });
+
+        Assert.True(known.Success);
+        Assert.Equal("nl-NL", known.UpdateServiceCultureInfoName);
+        Assert.False(rejected.Success);
+        Assert.NotEmpty(rejected.ResultDescription);
+        // the messages of the update notifications are text, not their keys
+        Assert.NotEqual("StartUpdate", service.Host.Services.GetRequiredService<LocalizedMessagesService>().StartUpdateMessage);
+    }
+
+    [Fact]
+    public async Task GetNotificationsStreamsWhatTheServiceNotifies()
+    {
+        var notifications = service.Host.Services.GetRequiredService<IUINotificationService>();
+        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+        using var call = service.Client.GetNotifications(new Empty(), cancellationToken: timeout.Token);
+
+        var next = call.ResponseStream.MoveNext(timeout.Token);
+        while (!next.IsCompleted) // the server subscribes once the call reaches it
+        {
+            notifications.SendNotification("hello");
+            await Task.WhenAny(next, Task.Delay(100));
+        }
+
+        Assert.True(await next);
+        var notification = call.ResponseStream.Current;
+        Assert.Equal("hello", notification.Message.Message);
+        Assert.InRange(notification.GeneratedAt.ToDateTime(), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+    }
+
+    [Fact]
+    public async Task SchedulerRunsAJobAgainAfterItFailed()
+    {
+        var job = new FailingOnceJob();
+        service.Host.Services.GetRequiredService<IJobScheduler>().AddJob(job, NodaTime.Duration.FromMilliseconds(50));
+
+        for (var waited = 0; job.Runs < 2 && waited < 100; waited++)
+        {
+            await Task.Delay(50);
+        }
+
+        Assert.True(job.Runs >= 2);
+    }
+
+    private sealed class FailingOnceJob : IJob
+    {
+        public int Runs;
+
+        public void Execute()
+        {
+            if (Interlocked.Increment(ref Runs) == 1)
+            {
+                throw new InvalidOperationException("first run fails");
+            }
+        }
+    }
+}
