@@ -1,4 +1,5 @@
 using Google.Protobuf.WellKnownTypes;
+using Grpc.Net.Client;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.Configuration;
@@ -15,12 +16,13 @@ namespace TelnoRix.Tests;
 
 /// <summary>
 /// The update service as Program builds it (its appsettings.json, Startup, Autofac container, FrontendServer),
-/// started in this process on a free loopback port; the client connects through the port file, as the launcher does.
+/// started in this process on a free loopback port; a gRPC client on that port.
 /// </summary>
 public sealed class RunningService : IAsyncLifetime
 {
     public IHost Host { get; private set; } = null!;
     public int Port { get; private set; }
+    public int PortInPortFile { get; private set; }
     public UpdateServiceFrontendService.UpdateServiceFrontendServiceClient Client { get; private set; } = null!;
 
     public async Task InitializeAsync()
@@ -34,12 +36,12 @@ public sealed class RunningService : IAsyncLifetime
         await Host.StartAsync();
         var address = Host.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.Single();
         Port = new Uri(address).Port;
-        // the port file is written once the host has started
-        for (var waited = 0; UpdateServiceGrpcChannelProvider.GetBoundPort() != Port && waited < 100; waited++)
+        // the port file is written once the host has started (other test runs may write it later)
+        for (var waited = 0; (PortInPortFile = UpdateServiceGrpcChannelProvider.GetBoundPort()) != Port && waited < 100; waited++)
         {
             await Task.Delay(100);
         }
-        Client = new UpdateServiceFrontendService.UpdateServiceFrontendServiceClient(new UpdateServiceGrpcChannelProvider().GetChannel());
+        Client = new UpdateServiceFrontendService.UpdateServiceFrontendServiceClient(GrpcChannel.ForAddress(address));
     }
 
     public async Task DisposeAsync()
@@ -54,7 +56,7 @@ public class ServiceTests(RunningService service) : IClassFixture<RunningService
     [Fact]
     public void PortFileHoldsTheListeningPort()
     {
-        Assert.Equal(service.Port, UpdateServiceGrpcChannelProvider.GetBoundPort());
+        Assert.Equal(service.Port, service.PortInPortFile);
     }
 
     [Fact]
