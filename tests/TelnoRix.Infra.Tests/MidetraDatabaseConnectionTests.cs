@@ -1,14 +1,12 @@
-using Npgsql;
 using TelnoRix.Core.LanmemexQ;
 using TelnoRix.Core.model;
 using TelnoRix.Infra.repositories;
-using TelnoRix.Infra.util;
 
 namespace TelnoRix.Infra.Tests;
 
 /// <summary>
 /// The POS database connection against stubs/pos-database/schema.sql, loaded for each test into a database of
-/// its own on the server that the libpq variables (PGHOST, PGPORT, PGUSER, PGPASSWORD) name.
+/// its own (see PosDatabase).
 /// </summary>
 public class MidetraDatabaseConnectionTests : IAsyncLifetime
 {
@@ -16,12 +14,7 @@ public class MidetraDatabaseConnectionTests : IAsyncLifetime
     private static readonly PosNumber Till = new() { Branch = 1, Pos = 1 };
     private static readonly PosNumber Handheld = new() { Branch = 1, Pos = 2 };
 
-    public async Task InitializeAsync()
-    {
-        NpgsqlConnection.ClearAllPools();
-        await Sql("postgres", $"DROP DATABASE IF EXISTS {Db} WITH (FORCE)", $"CREATE DATABASE {Db}");
-        await Sql(Db, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql")));
-    }
+    public Task InitializeAsync() => PosDatabase.CreateAsync(Db);
 
     public Task DisposeAsync() => Task.CompletedTask;
 
@@ -46,7 +39,7 @@ public class MidetraDatabaseConnectionTests : IAsyncLifetime
             Assert.Equal("", (await db.GetWorkplaceDetailsAsync(new PosNumber { Branch = 3, Pos = 1 })).WorkplaceName);
         }
 
-        await Sql(Db, "UPDATE public.eigenschappen SET waarde = '39.4' WHERE eigenschap = 'Q_SCHEMA_VERSIE'");
+        await PosDatabase.Sql(Db, "UPDATE public.eigenschappen SET waarde = '39.4' WHERE eigenschap = 'Q_SCHEMA_VERSIE'");
         using (var db = await Connect())
         {
             Assert.Equal("MOBIEL", (await db.GetWorkplaceDetailsAsync(Handheld)).WorkplaceTypeId);
@@ -62,7 +55,7 @@ public class MidetraDatabaseConnectionTests : IAsyncLifetime
             Assert.False(await db.IsGKS());
         }
 
-        await Sql(Db, "INSERT INTO public.artikel VALUES (1, 'ARBEID IN')");
+        await PosDatabase.Sql(Db, "INSERT INTO public.artikel VALUES (1, 'ARBEID IN')");
         using (var db = await Connect())
         {
             Assert.True(await db.IsGKS());
@@ -72,34 +65,11 @@ public class MidetraDatabaseConnectionTests : IAsyncLifetime
     [Fact]
     public async Task ARefusedConnectionIsAConnectError()
     {
-        var config = Config(Db);
+        var config = PosDatabase.Config(Db);
         config.Port = 1;
         await Assert.ThrowsAsync<MidetraDatabaseConnectException>(() => new MidetraDatabaseConnectionFactory().CreateConnectionAsync(config));
     }
 
     private static Task<IMidetraDatabaseConnection> Connect() =>
-        new MidetraDatabaseConnectionFactory().CreateConnectionAsync(Config(Db));
-
-    private static DatabaseConnectionConfig Config(string database) => new()
-    {
-        HostAddress = Env("PGHOST", "127.0.0.1"),
-        Port = int.Parse(Env("PGPORT", "5432")),
-        Username = Env("PGUSER", "postgres"),
-        Password = Env("PGPASSWORD", "postgres"),
-        DBName = database
-    };
-
-    private static string Env(string name, string fallback) =>
-        Environment.GetEnvironmentVariable(name) is { Length: > 0 } value ? value : fallback;
-
-    private static async Task Sql(string database, params string[] statements)
-    {
-        await using var connection = new NpgsqlConnection(Config(database).GetConnString());
-        await connection.OpenAsync();
-        foreach (var sql in statements)
-        {
-            await using var command = new NpgsqlCommand(sql, connection);
-            await command.ExecuteNonQueryAsync();
-        }
-    }
+        new MidetraDatabaseConnectionFactory().CreateConnectionAsync(PosDatabase.Config(Db));
 }
