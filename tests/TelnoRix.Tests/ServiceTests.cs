@@ -1,5 +1,7 @@
+using System.Collections.Concurrent;
 using Google.Protobuf.WellKnownTypes;
 using Grpc.Net.Client;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.Configuration;
@@ -10,28 +12,39 @@ using TelnoRix.Core.JobScheduler;
 using TelnoRix.Core.services;
 using TelnoRix.Core.util;
 using TelnoRix.UpdateServiceFrontendProtocol;
+using Serilog.Core;
+using Serilog.Events;
 using UpdateServiceFrontEnd;
 
 namespace TelnoRix.Tests;
 
 /// <summary>
 /// The update service as Program builds it (its appsettings.json, Startup, Autofac container, FrontendServer),
-/// started in this process on a free loopback port; a gRPC client on that port.
+/// started in this process on a free loopback port, with the cloud stand-in on another; a gRPC client on that
+/// port, and the log events of the services in this process (Serilog's static logger is the last one built).
 /// </summary>
-public sealed class RunningService : IAsyncLifetime
+public sealed class RunningService : IAsyncLifetime, ILogEventSink
 {
+    private WebApplication cloud = null!;
     public IHost Host { get; private set; } = null!;
+    public static ConcurrentQueue<LogEvent> LogEvents { get; } = new();
     public int Port { get; private set; }
     public int PortInPortFile { get; private set; }
     public UpdateServiceFrontendService.UpdateServiceFrontendServiceClient Client { get; private set; } = null!;
 
     public async Task InitializeAsync()
     {
+        // the test's output holds the service's appsettings.json: the stand-in gets an endpoint of its own
+        cloud = CloudStandIn.CloudApp.Create(["--Kestrel:Endpoints:Grpc:Url=http://127.0.0.1:0", "--Kestrel:Endpoints:Grpc:Protocols=Http1"]);
+        await cloud.StartAsync();
         Host = Program.CreateHostBuilder([])
             .ConfigureAppConfiguration(config => config.AddInMemoryCollection(new Dictionary<string, string?>
             {
                 ["Kestrel:Endpoints:Grpc:Url"] = "http://127.0.0.1:0",
+                ["KMS:graphQLEndpoint"] = cloud.Urls.First() + "/graphql",
+                ["IAM:Endpoint"] = cloud.Urls.First() + "/iam",
             }))
+            .ConfigureServices(services => services.AddSingleton<ILogEventSink>(this))
             .Build();
         await Host.StartAsync();
         var address = Host.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.Single();
@@ -48,7 +61,10 @@ public sealed class RunningService : IAsyncLifetime
     {
         await Host.StopAsync();
         Host.Dispose();
+        await cloud.DisposeAsync();
     }
+
+    public void Emit(LogEvent logEvent) => LogEvents.Enqueue(logEvent);
 }
 
 public class ServiceTests(RunningService service) : IClassFixture<RunningService>
