@@ -45,7 +45,7 @@ public class LauncherConfigurationHandler
         return new Uri(graphQlEndpoint);
     }
 
-    private string GetSetting(string setting)
+    public string GetSetting(string setting)
     {
         // Keys are colon paths, so "KMS:graphQLEndpoint" reads appSettings:KMS:graphQLEndpoint. A
         // missing key gives null, which every caller treats the same as blank.

@@ -7,6 +7,12 @@ namespace Launcher.Core.Contracts
         ExecuteCommand,
         ChangeLanguage,
         ShowAboutBox,
-        Exit
+        Exit,
+        Message = Info,
+        Invoke = ExecuteCommand,
+        LanguageDialog = ChangeLanguage,
+        About = ShowAboutBox,
+        AboutDialog = ShowAboutBox,
+        CloseApp = Exit
     }
 }

@@ -25,9 +25,9 @@ namespace Launcher.Core.Helpers
                                                               Id                = updateserviceEnvironment.EnvironmentId,
                                                               OnlineAccessCode = updateserviceEnvironment.OnlineAccessCode
                                                           },
-                                       Edition = updateserviceEnvironment.MidetraEdition == TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Bhv
-                                                 ? MidetraEdition.Bhv
-                                                 : MidetraEdition.Bok,
+                                       Edition = updateserviceEnvironment.MidetraEdition == TelnoRix.UpdateServiceFrontendProtocol.MidetraEdition.Gks
+                                                 ? MidetraEdition.GKS
+                                                 : MidetraEdition.Standard,
                                        MidetraVersion = new VersionNumber(midetraVersion),
                                        LocalLicenseDetails = new LicenseDetails
                                                              {

@@ -5,6 +5,8 @@ namespace Launcher.Core.Models
         Unknown,
         Available,
         Locked,
-        Unavailable
+        Unavailable,
+        NotAvailable = Unavailable,
+        NotAvailableDueToBookingStatus = Locked
     }
 }

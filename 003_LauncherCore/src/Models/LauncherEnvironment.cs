@@ -46,8 +46,8 @@ public class LauncherEnvironment : ILauncherEnvironment, IDisposable
     public string SelectedOnlineAdministrationName { get; set; } = "";
     public MidetraEdition CurrentMideTraEdition { get; set; } 
     public MidetraEdition CurrentPosEdition { get; set; }
-    public IAdministration SelectedPosAdministration { get; set; } = new Administration("", AdministrationTypeEnum.Pos);
-    public IAdministration SelectedOnlineAdministration { get; set; } = new Administration("", AdministrationTypeEnum.Pos);
+    public IAdministration SelectedPosAdministration { get; set; } = new Administration("", 0);
+    public IAdministration SelectedOnlineAdministration { get; set; } = new Administration("", 0);
     public ICustomer Customer { get; set; } = new Customer();
     public string DealerImageUri { get; set; } = "";
     public MasterOrSlaveConfigurationType MasterSlaveConfiguration { get; set; }
@@ -59,6 +59,9 @@ public class LauncherEnvironment : ILauncherEnvironment, IDisposable
     public bool UseInAppBrowserPagesEnabled { get; set; } = false;
     public bool HasMultiplePosAdministrations { get; set; }
     public bool HasMultipleOnlineAdministrations { get; set; }
+    public ICustomerLicence Licence { get; set; } = null!;
+    public ICustomerBranch Branch { get; set; } = null!;
+    public ICustomerWorkplace Workplace { get; set; } = null!;
 
     private string SupportPhoneNumber = "";
 
@@ -75,7 +78,7 @@ public class LauncherEnvironment : ILauncherEnvironment, IDisposable
             CurrentPosVersion = $"{localEnvironment.MidetraVersion.Major}.{localEnvironment.MidetraVersion.Minor}.{localEnvironment.MidetraVersion.Build}";
         }
         this.CurrentPosEdition = localEnvironment.Edition;
-        if (localEnvironment.Edition == MidetraEdition.Gks)
+        if (localEnvironment.Edition == MidetraEdition.GKS)
         {
             GKSVersionText = "GKS";
         }
@@ -108,7 +111,7 @@ public class LauncherEnvironment : ILauncherEnvironment, IDisposable
 
     private static MasterOrSlaveConfigurationType GetMasterSlaveConfiguration(LocalEnvironment localEnvironment)
     {
-        var result = localEnvironment.PosType == PosType.Slave ? MasterOrSlaveConfigurationType.Slave : MasterOrSlaveConfigurationType.Master;
+        var result = localEnvironment.PosType == PosType.MidetraSlave ? MasterOrSlaveConfigurationType.Slave : MasterOrSlaveConfigurationType.Master;
         return result;
     }
     public void Dispose()

@@ -16,15 +16,15 @@ public class LauncherEvent : ILauncherEvent
 		return Description;
 	}
 
-	public LauncherEvent(string description, LauncherEventType type, string properties)
+	public LauncherEvent(string title, LauncherEventType type, string properties = "")
 	{
-		this.Description = description;
+		this.Description = title;
 		this.Type = type;
         this.StringProperties = properties;
         this.Command = null;
     }
 
-	public LauncherEvent(string description, ICommand command,object? commandProperties)
+	public LauncherEvent(string description, ICommand command,object? commandProperties = null)
 	{
 		this.Description = description;
 		this.Type = LauncherEventType.ExecuteCommand;

@@ -6,9 +6,9 @@ namespace Launcher.Core.Models
     {
         public const int DefaultPollTimeoutInSeconds = 5;
         public const int DefaultPollPeriodInSeconds = 30;
-        private readonly LauncherConfigurationService _configuration;
+        private readonly LauncherConfigurationHandler _configuration;
 
-        public UpdateServiceStatePollerSettings(LauncherConfigurationService configuration)
+        public UpdateServiceStatePollerSettings(LauncherConfigurationHandler configuration)
         {
             this._configuration = configuration;
         }

@@ -18,12 +18,12 @@ internal class LauncherSettingsWriterService : ISettingsReadWriter
 
     public void Write(string key, string value)
     {
-        _configuration[key] = value;
+        _configuration.GetSection("appSettings")[key] = value;
     }
 
     public string Read(string key)
     {
-        return _configuration[key];
+        return _configuration.GetSection("appSettings")[key];
     }
 
     public async void SaveSettings(LauncherAppSettings settings)

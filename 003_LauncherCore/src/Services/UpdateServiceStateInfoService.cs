@@ -7,7 +7,6 @@ using TelnoRix.UpdateServiceFrontendProtocol;
 using Google.Protobuf.WellKnownTypes;
 using Microsoft.Extensions.Logging;
 using UpdateServiceFrontEndProtocol;
-using PosVersion = Launcher.Core.Models.PosVersion;
 using System.Threading.Tasks;
 using System.Linq;
 

@@ -26,7 +26,7 @@ namespace Launcher.Core.Services
         {
             _resourceLoaderService = resourceLoaderService;
             _updateServiceInfoService = updateServiceInfoService;
-            settings = new UpdateServiceStatePollerSettings(new LauncherConfigurationService(configuration));
+            settings = new UpdateServiceStatePollerSettings(new LauncherConfigurationHandler(configuration));
 
             _timer = timer;
             _timer.Enabled = false;

@@ -27,6 +27,8 @@ namespace Launcher.Core.Contracts.Services
 
         void InvokeUpdateMessage(string progressMessage);
 
+        void FinishUpdate();
+
         event UpdateProgressEventHandler OnUpdateFinishedEvent;
     }
 }
