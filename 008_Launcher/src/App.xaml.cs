@@ -217,10 +217,10 @@ public partial class App : Application
         // Default Activation Handler
         services.AddTransient<ActivationHandler<LaunchActivatedEventArgs>, DefaultActivationHandler>();
 
-        // Binds the "IAM" section. PostConfigure runs after binding, so defaults fill in only the
+        // Binds the "appSettings:IAM" section. PostConfigure runs after binding, so defaults fill in only the
         // values left blank.
         services.AddOptions<AuthenticationServiceConfig>()
-            .Bind(config.GetSection("IAM"))
+            .Bind(config.GetSection("appSettings:IAM"))
             .PostConfigure(c => ApplyAuthenticationServiceConfigDefaults(c));
 
         services.AddHttpClient();
@@ -291,7 +291,7 @@ public partial class App : Application
         builder.RegisterType<UpdateServicePropertiesService>().AsImplementedInterfaces().SingleInstance();
         // With no SingleInstance call, Autofac creates a new timer and a new poller on every
         // resolve.
-        builder.RegisterType<LauncherAppTimer>().As<ITimer>();
+        builder.RegisterType<LauncherAppTimer>().As<Launcher.Core.Contracts.ITimer>();
         builder.RegisterType<UpdateServiceStatePollerService>().As<IUpdateServiceStatePollerService>();
 
         builder.RegisterType<MockSelectWorkplaceService>().AsImplementedInterfaces().SingleInstance();

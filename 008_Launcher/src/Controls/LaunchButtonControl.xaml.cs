@@ -1,5 +1,4 @@
 using Autofac;
-using Launcher.Core.Configuration;
 using Launcher.Core.Contracts;
 using Launcher.Core.Exceptions;
 using Launcher.Core.Helpers;

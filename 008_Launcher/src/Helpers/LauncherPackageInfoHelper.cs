@@ -4,8 +4,6 @@
  * return null, so the version helpers start from an empty VersionNumber and replace it only on
  * success. InstalledPackages lists every display name for diagnostics.
  */
-using Launcher.Core.model;
-
 using TelnoRix.Core.model;
 
 using Windows.Management.Deployment;

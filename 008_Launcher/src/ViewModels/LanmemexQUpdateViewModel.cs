@@ -223,6 +223,7 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
             {
                 continueEnabled = true;
                 NotifyUpdateProgress();
+                updateProgressService.FinishUpdate();
             }
         }
     }

@@ -1,5 +1,4 @@
 using Launcher.Core.Models;
-using Launcher.Core.Services.SelfUpdate;
 using Launcher.Helpers;
 using Launcher.ViewModels;
 using Microsoft.UI.Xaml;

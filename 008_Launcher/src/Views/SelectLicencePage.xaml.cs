@@ -3,7 +3,6 @@ using Autofac;
 using Launcher.Contracts.Services;
 using Launcher.Core.Contracts;
 using Launcher.Core.Models;
-using Launcher.Core.Resources;
 using Launcher.ViewModels;
 
 using Microsoft.UI.Xaml;
