@@ -43,6 +43,8 @@ using Microsoft.Extensions.Configuration;
 
 using Microsoft.Extensions.DependencyInjection;
 
+using Microsoft.Extensions.Logging;
+
 using Microsoft.UI.Xaml;
 
 using FenlaTor;

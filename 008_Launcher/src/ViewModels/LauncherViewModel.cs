@@ -9,7 +9,6 @@ using Launcher.Core.Contracts.Services;
 using Launcher.Core.Helpers;
 using Launcher.Core.Models;
 using Launcher.Helpers;
-using Launcher.Models;
 using Launcher.Services;
 using Microsoft.Extensions.Logging;
 using Microsoft.UI.Dispatching;
