@@ -198,10 +198,7 @@ public class UpdateServiceStateInfoService : IUpdateServiceStateInfoService
 
                 newEnv.CloudEnvironmentId = env.EnvironmentId;
                 newEnv.HasValidCloudEnvironmentId = true;
-                newEnv.MidetraVersion = new Version(
-                    env.MidetraVersion.Major,
-                    env.MidetraVersion.Minor,
-                    env.MidetraVersion.Build);
+                newEnv.MidetraVersion = UpdateServiceEnvironmentMapper.MapVersion(env.MidetraVersion);
 
                 newEnv.LicenseDescription = env.License.CompanyName;
                 newEnv.Workplace.BranchName = env.Workplace.BranchName;
