@@ -75,6 +75,7 @@ public sealed class PosAdministrations : IAsyncLifetime
 /// The service's jobs from the gRPC call (or the scheduled job) to their result, against PostgreSQL and the
 /// cloud stand-in, for the administrations above.
 /// </summary>
+[Collection(nameof(PosAdministrations))]
 public class JobTests(RunningService service, PosAdministrations administrations)
     : IClassFixture<RunningService>, IClassFixture<PosAdministrations>
 {
