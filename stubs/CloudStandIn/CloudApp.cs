@@ -14,6 +14,8 @@ public static class CloudApp
             Args = args,
             ContentRootPath = AppContext.BaseDirectory
         });
+        // its own settings file, so that it does not clash with the service's appsettings.json beside it in a test's output
+        builder.Configuration.AddJsonFile("cloudstandin.json").AddCommandLine(args);
         var dataFile = Path.Combine(AppContext.BaseDirectory, builder.Configuration["DataFile"] ?? "cloud-data.json");
         var data = JsonNode.Parse(File.ReadAllText(dataFile))!.AsObject();
         var tokens = new TokenStore(TimeSpan.FromSeconds(builder.Configuration.GetValue("TokenLifetimeSeconds", 300)));
