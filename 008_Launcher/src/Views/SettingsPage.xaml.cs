@@ -191,7 +191,7 @@ public sealed partial class SettingsPage
         catch (Exception error)
         {
             LogError("ToggleLaunchOnStartup exception {error}", error.Message);
-            await this.WinUIDialog.ShowError(this.PageResourceLoader.GetString("UnableToChangeStartupState"), "", error);
+            await this.WinUIDialog.ShowError("UnableToChangeStartupState", "", error);
 
             this.UpdateLaunchOnStartupToggleState(StartupTaskState.Disabled);
         }
