@@ -152,6 +152,10 @@ public sealed partial class SettingsPage
 
             switch (startupTask.State)
             {
+                // already as asked: the page itself set the switch to the task's state
+                case StartupTaskState.Enabled when enable:
+                case StartupTaskState.Disabled or StartupTaskState.DisabledByUser when !enable:
+                    break;
                 case StartupTaskState.Enabled when !enable:
                     startupTask.Disable();
                     break;
