@@ -212,6 +212,8 @@ public sealed partial class LauncherPage : Page, IDisposable
 
     private void ViewModel_OnCultureChangedEventHander()
     {
+        // the texts again, in the new culture
+        Bindings.Update();
     }
 
     private bool eventsAttached = false;
