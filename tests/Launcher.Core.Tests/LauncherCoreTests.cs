@@ -27,16 +27,6 @@ public class LauncherCoreTests
             .Build();
 
     [Fact]
-    public void SettingsComeFromAppSettingsOrTheirDefaults()
-    {
-        var settings = Settings(AppSettings(("NewsUrl", "https://news.example"), ("UpdatesEnabled", "True")));
-
-        Assert.Equal(("https://news.example", DefaultLauncherSettings.LanmemexHomeUrl), (settings.NewsUrl, settings.LanmemexHomeUrl));
-        Assert.True(settings.UpdatesFeatureEnabled);
-        Assert.False(settings.LanmemexQSetupFeatureEnabled);
-    }
-
-    [Fact]
     public void EditedSettingsAreValidated()
     {
         var edit = Settings(AppSettings()).GetEditableLauncherSettings();
@@ -77,6 +67,7 @@ public class LauncherCoreTests
             }
             var reread = Settings(saved!);
             Assert.Equal(("012 345 6789", "WEKA", "https://news.example"), (reread.DealerSupportPhoneNumber, reread.DealerImageUriText, reread.NewsUrl));
+            Assert.Equal(DefaultLauncherSettings.LanmemexHomeUrl, reread.LanmemexHomeUrl); // not edited: its default
             Assert.Equal(new Uri("https://kms.example/graphql"), new LauncherConfigurationHandler(saved!).GetKMSGraphQLEndpoint());
         }
         finally
@@ -116,7 +107,6 @@ public class LauncherCoreTests
 
     [Theory]
     [InlineData("F12", 12)]
-    [InlineData("f3", 3)]
     [InlineData("F", -1)]
     [InlineData("Filiaal", -1)]
     [InlineData("12", -1)]

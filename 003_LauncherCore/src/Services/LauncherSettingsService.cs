@@ -1,6 +1,6 @@
 /*
  * The launcher's settings from the "appSettings" section of its configuration (appsettings.json in
- * the launcher's program-data folder), each falling back to its default when it is not set. Saving
+ * the launcher's program-data folder), each falling back to its default when it is not set or blank. Saving
  * writes the edited values into that section and the whole section to appsettings.json.
  */
 using System.Diagnostics;
@@ -26,7 +26,11 @@ public class LauncherSettingsService : BaseSettingsService
         remoteAssistanceProcessStartInfo.FileName = RemoteAssistanceProcessPath;
     }
 
-    private string GetSetting(string key, string defaultValue) => _writer.Read(key) ?? defaultValue;
+    private string GetSetting(string key, string defaultValue)
+    {
+        var value = _writer.Read(key);
+        return string.IsNullOrEmpty(value) ? defaultValue : value;
+    }
 
     private void SetSetting(string key, string value)
     {
