@@ -369,9 +369,9 @@ namespace Launcher.Controls
         }
 
         private async Task ExecuteButtonClick() {
-            if (this.ClickCommand.CanExecute(this)) {
-                try
-                {
+            try
+            {
+                if (this.ClickCommand.CanExecute(this)) {
                     if (ClickConfirmDialog != null)
                     {
                         if (clickConfirmContentDialog == null)
@@ -400,11 +400,11 @@ namespace Launcher.Controls
                         this.ClickCommand.Execute(null);
                     }
                 }
-                catch (ShowAlertBeforeContinueException ex)
-                {
-                    await new WinUIDialog(this.XamlRoot, new ResourceLoader()).ShowAlert("Alert", ex.ResourceIdline1, ex.ResourceIdline2, ex.ResourceIdline3);
-                    this.ClickCommand.Execute(null);
-                }
+            }
+            catch (ShowAlertBeforeContinueException ex)
+            {
+                await new WinUIDialog(this.XamlRoot, new ResourceLoader()).ShowAlert("Alert", ex.ResourceIdline1, ex.ResourceIdline2, ex.ResourceIdline3);
+                this.ClickCommand.Execute(null);
             }
         }
 
