@@ -90,6 +90,7 @@ namespace Launcher.ViewModels
                 selectedLauncherControlOption,
                 new LauncherEvent("About".GetLocalized(),LauncherEventType.About),
                 new LauncherEvent("Settings".GetLocalized(), new OpenPageCommand(typeof(SettingsViewModel).FullName??"", false,(ICommandNavigationService)navigationService)),
+                GetLanguageSelectionControlOption(),
                 new LauncherEvent("Exit".GetLocalized(),LauncherEventType.Exit)
             };
 
@@ -602,6 +603,7 @@ namespace Launcher.ViewModels
 
         internal void SetLauncherCulture(CultureInfo ci)
         {
+            Microsoft.Windows.Globalization.ApplicationLanguages.PrimaryLanguageOverride = ci.Name;
             this.launcherEnvironmentService.SetCurrentCulture(ci);
             InvokeLauncherCultureChanged();
         }
