@@ -146,6 +146,25 @@ public class JobTests(RunningService service, PosAdministrations administrations
     }
 
     [Fact]
+    public async Task InstallUpdateNotifiesInTheCultureThatWasSetAndAnInvalidNameIsRejected()
+    {
+        var german = await SetCulture("de-DE");
+        var inGerman = await InstallUpdateNotifications();
+        var rejected = await SetCulture("no culture!");
+        await SetCulture("nl-NL");
+        var inDutch = await InstallUpdateNotifications();
+
+        Assert.Equal((true, "de-DE"), (german.Success, german.UpdateServiceCultureInfoName));
+        Assert.Equal(["Update wird gestartet...", "Herunterladen...", "Installation fehlgeschlagen"],
+            inGerman.Where(n => n.Progress is not null).Select(n => n.Progress.Message));
+        Assert.Equal("Versuchen Sie es später erneut oder wenden Sie sich an Ihren Händler", inGerman.Last().Result.Instruction);
+        Assert.False(rejected.Success);
+        Assert.NotEmpty(rejected.ResultDescription);
+        Assert.Equal(["Update starten...", "Downloaden...", "Installatie mislukt"],
+            inDutch.Where(n => n.Progress is not null).Select(n => n.Progress.Message));
+    }
+
+    [Fact]
     public void UpdateCheckJobChecksItselfThenFindsNoActiveEnvironment()
     {
         service.Host.Services.GetRequiredService<UpdateCheckJob>().Execute();
@@ -158,6 +177,9 @@ public class JobTests(RunningService service, PosAdministrations administrations
 
     private async Task<Dictionary<string, UpdateServiceFrontendProtocol.Environment>> Environments() =>
         (await service.Client.GetEnvironmentsAsync(new Empty())).Environments.ToDictionary(e => e.Name);
+
+    private async Task<SetCultureResponse> SetCulture(string name) =>
+        await service.Client.SetCultureAsync(new SetCultureRequest { CultureInfoName = name });
 
     /// <summary>InstallUpdate of the register software in environment 1001, and what GetNotifications streamed.</summary>
     private async Task<List<Notification>> InstallUpdateNotifications()

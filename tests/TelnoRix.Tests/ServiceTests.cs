@@ -67,6 +67,7 @@ public sealed class RunningService : IAsyncLifetime, ILogEventSink
     public void Emit(LogEvent logEvent) => LogEvents.Enqueue(logEvent);
 }
 
+[Collection(nameof(PosAdministrations))] // one running service at a time: each writes the port file
 public class ServiceTests(RunningService service) : IClassFixture<RunningService>
 {
     [Fact]
@@ -82,20 +83,6 @@ public class ServiceTests(RunningService service) : IClassFixture<RunningService
 
         Assert.Equal(System.Reflection.Assembly.GetEntryAssembly()!.GetName().Version,
             new Version(version.Major, version.Minor, version.Build, version.Revision));
-    }
-
-    [Fact]
-    public async Task SetCultureTakesAKnownCultureAndRejectsAnInvalidName()
-    {
-        var known = await service.Client.SetCultureAsync(new SetCultureRequest { CultureInfoName = "nl-NL" });
-        var rejected = await service.Client.SetCultureAsync(new SetCultureRequest { CultureInfoName = "no culture!" });
-
-        Assert.True(known.Success);
-        Assert.Equal("nl-NL", known.UpdateServiceCultureInfoName);
-        Assert.False(rejected.Success);
-        Assert.NotEmpty(rejected.ResultDescription);
-        // the messages of the update notifications are text, not their keys
-        Assert.NotEqual("StartUpdate", service.Host.Services.GetRequiredService<LocalizedMessagesService>().StartUpdateMessage);
     }
 
     [Fact]
