@@ -14,7 +14,7 @@ public class ConfigurationModule : Module
 
     public ConfigurationModule(IConfiguration configuration)
     {
-        _configuration = configuration ?? throw new ArgumentNullException(nameof(configuration));
+        _configuration = configuration;
     }
 
     protected override void Load(ContainerBuilder builder)

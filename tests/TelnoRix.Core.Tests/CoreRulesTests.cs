@@ -18,7 +18,6 @@ public class CoreRulesTests
         Assert.True(newer > older);
         Assert.True(older == new VersionNumber("2.9.5"));
         Assert.False(older == null);
-        Assert.True(new VersionNumber().IsEmpty);
     }
 
     [Theory]

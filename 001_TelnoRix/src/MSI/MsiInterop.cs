@@ -12,16 +12,7 @@ namespace TelnoRix.MSI
     /// </summary>
     internal enum MsiInstallUILevel : uint
     {
-        NoChange = 0,
-        Default = 1,
         None = 2,
-        Basic = 3,
-        Reduced = 4,
-        Full = 5,
-        HideCancel = 0x20,
-        ProgressOnly = 0x40,
-        EndDialog = 0x80,
-        SourceResOnly = 0x100,
     }
 
     /// <summary>
@@ -36,7 +27,6 @@ namespace TelnoRix.MSI
         Info = 0x04000000L,
         FilesInUse = 0x05000000L,
         ResolveSource = 0x06000000L,
-        OutOfDiskSpace = 0x07000000L,
         ActionStart = 0x08000000L,
         ActionData = 0x09000000L,
         Progress = 0x0A000000L,
@@ -82,14 +72,6 @@ namespace TelnoRix.MSI
     internal enum MsiError : uint
     {
         Success = 0,
-        InvalidParameter = 87,
-        InstallUserExit = 1602,
-        InstallFailure = 1603,
-        InstallAlreadyRunning = 1618,
-        InstallPackageOpenFailed = 1619,
-        InstallPackageInvalid = 1620,
-        SuccessRebootInitiated = 1641,
-        SuccessRebootRequired = 3010,
     }
 
     /// <summary>
@@ -97,14 +79,7 @@ namespace TelnoRix.MSI
     /// </summary>
     internal enum MsiProgessResult
     {
-        IDERROR = -1,
         IDOK = 1,
-        IDCANCEL = 2,
-        IDABORT = 3,
-        IDRETRY = 4,
-        IDIGNORE = 5,
-        IDYES = 6,
-        IDNO = 7,
     }
 
     /// <summary>

@@ -73,7 +73,7 @@ namespace TelnoRix.PackageInfoService
       global::Windows.ApplicationModel.Package? updateServicePackage;
       if (!OperatingSystem.IsWindows())
       {
-        return null; // no package manager off Windows
+        return null;
       }
 
       var packageManager = new global::Windows.Management.Deployment.PackageManager();

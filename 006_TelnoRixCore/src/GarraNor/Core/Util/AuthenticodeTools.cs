@@ -167,7 +167,7 @@ namespace GarraNor.Core.Util
             using (UnmanagedPointer guidPtr = new UnmanagedPointer(Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Guid))), AllocMethod.HGlobal))
             using (UnmanagedPointer wvtDataPtr = new UnmanagedPointer(Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINTRUST_DATA))), AllocMethod.HGlobal))
             {
-                WINTRUST_DATA wd = new WINTRUST_DATA(fileInfo);
+                using WINTRUST_DATA wd = new WINTRUST_DATA(fileInfo);
                 IntPtr pGuid = guidPtr;
                 IntPtr pData = wvtDataPtr;
                 Marshal.StructureToPtr(wintrust_action_generic_verify_v2, pGuid, true);

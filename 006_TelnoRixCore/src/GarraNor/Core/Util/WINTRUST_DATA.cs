@@ -4,9 +4,10 @@ namespace GarraNor.Core.Util
 {
     /// <summary>
     /// The WINTRUST_DATA that WinVerifyTrust reads: a file check without UI and without revocation checks.
+    /// Dispose frees its copy of the WINTRUST_FILE_INFO.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    internal struct WINTRUST_DATA
+    internal struct WINTRUST_DATA : IDisposable
     {
         public uint cbStruct;
         public IntPtr pPolicyCallbackData;
@@ -36,6 +37,12 @@ namespace GarraNor.Core.Util
             pwszURLReference = IntPtr.Zero;
             dwProvFlags = TrustProviderFlags.Safer;
             dwUIContext = UIContext.Execute;
+        }
+
+        public void Dispose()
+        {
+            Marshal.DestroyStructure(pInfoStruct, typeof(WINTRUST_FILE_INFO));
+            Marshal.FreeHGlobal(pInfoStruct);
         }
     }
 }
