@@ -16,7 +16,6 @@ public class NavigationService : INavigationService
 {
     private readonly IPageService _pageService;
     private object? _lastParameterUsed;
-    private object? _connectedAnimationItem;
     private Frame? _frame;
 
     public event NavigatedEventHandler? Navigated;
@@ -108,11 +107,9 @@ public class NavigationService : INavigationService
     public bool NavigateToCommand(string pageKey, object parameter, bool clearNavigation)
         => NavigateTo(pageKey, parameter, clearNavigation);
 
-    /// <summary>
-    /// Keeps the list item that the next page's connected animation starts from.
-    /// </summary>
     public void SetListDataItemForNextConnectedAnimation(object item)
-        => _connectedAnimationItem = item;
+    {
+    }
 
     private void OnNavigated(object sender, NavigationEventArgs e)
     {

@@ -11,8 +11,4 @@ namespace Launcher.ViewModels;
 public class WebViewNavigationViewModel : ObservableRecipient
 {
     public event OnWebViewEventHandler? OnWebViewEvent;
-
-    public void GoBack() => OnWebViewEvent?.Invoke(WebViewEvent.GoBack);
-
-    public void GoForward() => OnWebViewEvent?.Invoke(WebViewEvent.GoForward);
 }

@@ -212,7 +212,7 @@ public sealed partial class LauncherPage : Page, IDisposable
 
     private void ViewModel_OnCultureChangedEventHander()
     {
-        // the texts again, in the new culture
+        // Show the texts in the new culture
         Bindings.Update();
     }
 

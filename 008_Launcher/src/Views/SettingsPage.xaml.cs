@@ -152,7 +152,7 @@ public sealed partial class SettingsPage
 
             switch (startupTask.State)
             {
-                // already as asked: the page itself set the switch to the task's state
+                // The switch already shows the task's state, as when the page itself set it.
                 case StartupTaskState.Enabled when enable:
                 case StartupTaskState.Disabled or StartupTaskState.DisabledByUser when !enable:
                     break;
@@ -180,7 +180,6 @@ public sealed partial class SettingsPage
                     break;
                 }
                 case StartupTaskState.Enabled:
-                // when enable mismatches the StartupTaskState
                 case StartupTaskState.Disabled:
                 case StartupTaskState.DisabledByUser:
                 // and also possible the StartupTaskState can be in an unhandled state
