@@ -25,7 +25,7 @@ public static class Crypto
 
     private static byte[] EncryptInternal(string plainText, KeyOrPassword keyOrPassword)
     {
-        var rng = RandomNumberGenerator.Create();
+        using var rng = RandomNumberGenerator.Create();
         var randomSalt = new byte[Core.SaltByteSize];
         rng.GetBytes(randomSalt);
         var keys = keyOrPassword.DeriveKeys(randomSalt);
@@ -90,7 +90,7 @@ public static class Crypto
         try
         {
             var hmacOfData = hmacSha256.ComputeHash(rawCipherRange.ToArray());
-            if (!hmacOfData.SequenceEqual(cipherRange))
+            if (!CryptographicOperations.FixedTimeEquals(hmacOfData, cipherRange))
                 throw new Exception("Wrong key or modified cipher");
         }
         finally
@@ -106,7 +106,7 @@ public static class Crypto
         aes.Padding = PaddingMode.None;
         var blockSize = aes.BlockSize / 8;
         var iv = new byte[blockSize];
-        var encryptor = aes.CreateEncryptor(key, iv);
+        using var encryptor = aes.CreateEncryptor(key, iv);
         return AesCtrTransform(encryptor, blockSize, salt, input);
     }
 
@@ -117,7 +117,7 @@ public static class Crypto
         aes.Padding = PaddingMode.None;
         var blockSize = aes.BlockSize / 8;
         var iv = new byte[blockSize];
-        var decryptor = aes.CreateDecryptor(key, iv);
+        using var decryptor = aes.CreateDecryptor(key, iv);
         return AesCtrTransform(decryptor, blockSize, salt, input);
     }
 
