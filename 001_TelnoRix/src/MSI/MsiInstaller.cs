@@ -22,16 +22,21 @@ namespace TelnoRix.MSI
             var oldContext = IntPtr.Zero;
             // The level that was in force before is kept so the finally block can put it back.
             MsiInstallUILevel previousInternalUi = MsiInterop.MsiSetInternalUI(MsiInstallUILevel.None, ref oldContext);
-            // Stays null unless the callback was installed, so the finally block only restores an
-            // external handler that was actually replaced.
+            // The callback stays referenced until the finally block, so the collector cannot free it
+            // while msi.dll still calls it.
+            MsiInstallUIHandler externalUi = OnExternalUI;
+            // The handler that was in force before (null when there was none); the finally block
+            // puts it back only when the callback was actually installed.
             MsiInstallUIHandler previousExternalUi = null;
+            var externalUiInstalled = false;
 
             try
             {
                 previousExternalUi = MsiInterop.MsiSetExternalUI(
-                    OnExternalUI,
+                    externalUi,
                     MsiInstallLogMode.ExternalUI,
                     IntPtr.Zero);
+                externalUiInstalled = true;
 
                 // The package runs with an empty command line, and any result other than Success
                 // becomes an exception naming the error code.
@@ -41,10 +46,11 @@ namespace TelnoRix.MSI
             }
             finally
             {
-                if (previousExternalUi != null)
+                if (externalUiInstalled)
                     MsiInterop.MsiSetExternalUI(previousExternalUi, MsiInstallLogMode.None, IntPtr.Zero);
 
                 MsiInterop.MsiSetInternalUI(previousInternalUi, ref oldContext);
+                GC.KeepAlive(externalUi);
             }
         }
 

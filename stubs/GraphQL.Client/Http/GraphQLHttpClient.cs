@@ -4,7 +4,7 @@ using GraphQL.Client.Serializer.SystemTextJson;
 
 namespace GraphQL.Client.Http;
 
-public class GraphQLHttpClient
+public class GraphQLHttpClient : IDisposable
 {
     private readonly Uri endPoint;
     private readonly SystemTextJsonSerializer serializer;
@@ -16,6 +16,8 @@ public class GraphQLHttpClient
         this.endPoint = new Uri(endPoint);
         this.serializer = serializer;
     }
+
+    public void Dispose() => HttpClient.Dispose();
 
     /// <exception cref="HttpRequestException">The server could not be reached or answered with an HTTP error.</exception>
     public async Task<GraphQLResponse<T>> SendQueryAsync<T>(GraphQLRequest request, CancellationToken cancellationToken = default)

@@ -41,7 +41,7 @@ class KmsClient
     {
         try
         {
-            var graphQLClient = await GetGraphQLCLient();
+            using var graphQLClient = await GetGraphQLCLient();
             logger.LogInformation("Send KMS request {requestname}", GetName<TResponse>());
 
             var response = await graphQLClient.SendQueryAsync<TResponse>(request, cancellationToken);

@@ -11,15 +11,17 @@ class MidetraDatabaseConnectionFactory : IMidetraDatabaseConnectionFactory
 {
     public async Task<IMidetraDatabaseConnection> CreateConnectionAsync(DatabaseConnectionConfig config)
     {
+        NpgsqlConnection? dbConnection = null;
         try
         {
-            NpgsqlConnection dbConnection = new NpgsqlConnection(
+            dbConnection = new NpgsqlConnection(
                 config.GetConnString());
             await dbConnection.OpenAsync();
             return new MidetraDatabaseConnection(dbConnection);
         }
         catch (NpgsqlException exception)
         {
+            dbConnection?.Dispose();
             throw new MidetraDatabaseConnectException("", exception);
         }
     }
