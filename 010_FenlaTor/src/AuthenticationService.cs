@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using IdentityModel;
 using IdentityModel.Client;
 using Microsoft.Extensions.Options;
 
@@ -63,6 +64,9 @@ namespace FenlaTor
                     return new ArgumentException("response is not in an error state");
                 
                 case ResponseErrorType.Protocol:
+                    // A wrong username or password is answered with the invalid_grant error.
+                    if (response.Error == OidcConstants.TokenErrors.InvalidGrant)
+                        return new NotAuthenticatedException(response.Error);
                     return new AuthenticationFailureException(
                         "Protocol error during authentication " + response.Error, response.Exception);
 

@@ -45,7 +45,7 @@ public static class CloudApp
                 (string?)u!["userName"] == form["username"] && (string?)u["password"] == form["password"]);
             if (user is null)
             {
-                return Results.Json(new { error = "invalid_grant", error_description = "Invalid user credentials" }, statusCode: 401);
+                return Results.Json(new { error = "invalid_grant", error_description = "Invalid user credentials" }, statusCode: 400);
             }
             return Results.Json(new Dictionary<string, object>
             {
