@@ -289,13 +289,13 @@ namespace Launcher.Controls
         public static readonly DependencyProperty LabelProperty =
             DependencyProperty.Register(nameof(Label), typeof(string), typeof(LaunchButtonControl), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty LabelMarginProperty =
-            DependencyProperty.Register(nameof(LabelMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata("0,0"));
+            DependencyProperty.Register(nameof(LabelMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata(new Thickness(0)));
         public static readonly DependencyProperty ButtonBorderThicknessProperty =
-            DependencyProperty.Register(nameof(ButtonBorderThickness), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata("0,0,0,1"));
+            DependencyProperty.Register(nameof(ButtonBorderThickness), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata(new Thickness(0, 0, 0, 1)));
         public static readonly DependencyProperty IconImageSourceProperty =
-            DependencyProperty.Register(nameof(IconImageSource), typeof(ImageSource), typeof(LaunchButtonControl), new PropertyMetadata(string.Empty));
+            DependencyProperty.Register(nameof(IconImageSource), typeof(ImageSource), typeof(LaunchButtonControl), new PropertyMetadata(null));
         public static readonly DependencyProperty IconImageMarginProperty =
-            DependencyProperty.Register(nameof(IconImageMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata(string.Empty));
+            DependencyProperty.Register(nameof(IconImageMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata(new Thickness(0)));
         public static readonly DependencyProperty AdministrationDescriptionProperty =
             DependencyProperty.Register(nameof(AdministrationDescription), typeof(string), typeof(LaunchButtonControl), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty TitleBarLeftTextProperty =
@@ -309,36 +309,36 @@ namespace Launcher.Controls
         public static readonly DependencyProperty VersionLabelTextProperty =
             DependencyProperty.Register(nameof(VersionLabelText), typeof(string), typeof(LaunchButtonControl), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty VersionLabelVisibilityProperty =
-            DependencyProperty.Register(nameof(VersionLabelVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata("Collapsed"));
+            DependencyProperty.Register(nameof(VersionLabelVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata(Visibility.Collapsed));
         public static readonly DependencyProperty StatusBarVisibilityProperty =
-            DependencyProperty.Register(nameof(StatusBarVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata("Collapsed"));
+            DependencyProperty.Register(nameof(StatusBarVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata(Visibility.Collapsed));
         public static readonly DependencyProperty TitleBarVisibilityProperty =
-            DependencyProperty.Register(nameof(TitleBarVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata("Collapsed"));
+            DependencyProperty.Register(nameof(TitleBarVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata(Visibility.Collapsed));
         public static readonly DependencyProperty TitleBarRowHeightProperty =
-            DependencyProperty.Register(nameof(TitleBarRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata("0"));
+            DependencyProperty.Register(nameof(TitleBarRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata(new GridLength(0)));
         public static readonly DependencyProperty HiddenTitleBarMarginProperty =
-            DependencyProperty.Register(nameof(HiddenTitleBarMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata("0"));
+            DependencyProperty.Register(nameof(HiddenTitleBarMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata(new Thickness(0)));
         public static readonly DependencyProperty CenterPanelRowHeightProperty =
-            DependencyProperty.Register(nameof(CenterPanelRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata("35*"));
+            DependencyProperty.Register(nameof(CenterPanelRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata(new GridLength(35, GridUnitType.Star)));
         public static readonly DependencyProperty StatusBarRowHeightProperty =
-            DependencyProperty.Register(nameof(StatusBarRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata("5*"));
+            DependencyProperty.Register(nameof(StatusBarRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata(new GridLength(5, GridUnitType.Star)));
         public static readonly DependencyProperty LabelFontSizeProperty =
-            DependencyProperty.Register(nameof(LabelFontSize), typeof(double), typeof(LaunchButtonControl), new PropertyMetadata("24"));
+            DependencyProperty.Register(nameof(LabelFontSize), typeof(double), typeof(LaunchButtonControl), new PropertyMetadata(24d));
         public static readonly DependencyProperty VersionLabelFontSizeProperty =
-            DependencyProperty.Register(nameof(VersionLabelFontSize), typeof(double), typeof(LaunchButtonControl), new PropertyMetadata("18"));
+            DependencyProperty.Register(nameof(VersionLabelFontSize), typeof(double), typeof(LaunchButtonControl), new PropertyMetadata(18d));
         public static readonly DependencyProperty UpdateTextSizeProperty =
-            DependencyProperty.Register(nameof(UpdateTextSize), typeof(long), typeof(LaunchButtonControl), new PropertyMetadata("14"));
+            DependencyProperty.Register(nameof(UpdateTextSize), typeof(long), typeof(LaunchButtonControl), new PropertyMetadata(14L));
         public static readonly DependencyProperty LaunchButtonVisibilityProperty =
-            DependencyProperty.Register(nameof(LaunchButtonVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata("Visible"));
+            DependencyProperty.Register(nameof(LaunchButtonVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty LabelRowHeightProperty =
-            DependencyProperty.Register(nameof(LabelRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata("10*"));
+            DependencyProperty.Register(nameof(LabelRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata(new GridLength(10, GridUnitType.Star)));
         public static readonly DependencyProperty VersionTextRowHeightProperty =
-            DependencyProperty.Register(nameof(VersionTextRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata("0*"));
+            DependencyProperty.Register(nameof(VersionTextRowHeight), typeof(GridLength), typeof(LaunchButtonControl), new PropertyMetadata(new GridLength(0, GridUnitType.Star)));
         public static readonly DependencyProperty ShadowEnabledProperty =
-            DependencyProperty.Register(nameof(ShadowEnabled), typeof(bool), typeof(LaunchButtonControl), new PropertyMetadata("false"));
+            DependencyProperty.Register(nameof(ShadowEnabled), typeof(bool), typeof(LaunchButtonControl), new PropertyMetadata(false));
         public static readonly DependencyProperty IsButtonEnabledProperty =
-         DependencyProperty.Register(nameof(IsButtonEnabled), typeof(bool), typeof(LaunchButtonControl), new PropertyMetadata("false"));
+         DependencyProperty.Register(nameof(IsButtonEnabled), typeof(bool), typeof(LaunchButtonControl), new PropertyMetadata(false));
         public static readonly DependencyProperty ClickConfirmDialogProperty =
          DependencyProperty.Register(nameof(ClickConfirmDialog), typeof(UserControl), typeof(LaunchButtonControl), new PropertyMetadata(null));
         public static readonly DependencyProperty ClickConfirmTitleProperty =
@@ -503,15 +503,15 @@ namespace Launcher.Controls
         }
 
         public static readonly DependencyProperty BottomMarginProperty =
-                    DependencyProperty.Register(nameof(BottomMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata("0,0,0,2"));
+                    DependencyProperty.Register(nameof(BottomMargin), typeof(Thickness), typeof(LaunchButtonControl), new PropertyMetadata(new Thickness(0, 0, 0, 2)));
 
         public static readonly DependencyProperty IconEllipseVisibilityProperty =
-            DependencyProperty.Register(nameof(IconEllipseVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata("Collapsed"));
+            DependencyProperty.Register(nameof(IconEllipseVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata(Visibility.Collapsed));
         public static readonly DependencyProperty AdministrationSelectionVisibilityProperty =
-            DependencyProperty.Register(nameof(AdministrationSelectionVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata("Collapsed"));
+            DependencyProperty.Register(nameof(AdministrationSelectionVisibility), typeof(Visibility), typeof(LaunchButtonControl), new PropertyMetadata(Visibility.Collapsed));
 
         public static readonly DependencyProperty StatusBarLeftHorizontalAlignmentProperty =
-        DependencyProperty.Register(nameof(StatusBarLeftHorizontalAlignment), typeof(HorizontalAlignment), typeof(LaunchButtonControl), new PropertyMetadata("Left"));
+        DependencyProperty.Register(nameof(StatusBarLeftHorizontalAlignment), typeof(HorizontalAlignment), typeof(LaunchButtonControl), new PropertyMetadata(HorizontalAlignment.Left));
     }
 
 
