@@ -125,6 +125,7 @@ namespace Launcher.Controls
                 }
                 else
                 {
+                    StatusBarVisibility = Visibility.Visible;
                     StatusBar.Background = new SolidColorBrush(Colors.Transparent);
                     BottomMargin = new Thickness(0, 0, 0, 17);
                 }
