@@ -156,6 +156,8 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
     private UserDatabaseDat GetUserDat()
     {
         var filename = GetUserDatFilename();
+        if (!_fileSystem.File.Exists(filename))
+            return new UserDatabaseDat();
         using Stream stream = _fileSystem.File.Open(filename, FileMode.Open, FileAccess.Read);
         return JsonSerializer.Deserialize<UserDatabaseDat>(stream) ?? new UserDatabaseDat();
     }
@@ -163,6 +165,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
     private void SaveUserDat(UserDatabaseDat userDat)
     {
         var filename = GetUserDatFilename();
+        _fileSystem.Directory.CreateDirectory(_fileSystem.Path.GetDirectoryName(filename)!);
         using Stream stream = _fileSystem.File.Open(filename, FileMode.Create, FileAccess.Write, FileShare.Read);
         JsonSerializer.Serialize(stream, userDat);
     }
