@@ -176,14 +176,13 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
         return filename;
     }
 
-    private Task StartUpdate()
+    private async Task StartUpdate()
     {
-        frontendClient.InstallUpdateAsync(new InstallUpdateRequest()
+        await frontendClient.InstallUpdateAsync(new InstallUpdateRequest()
         {
             EnvironmentId = SelectedEnvironment.Id,
             SoftwarePackageId = SelectedUpdate.Package.Id
         });
-        return Task.CompletedTask;
     }
 
     private async Task LoadEnvironmentsAsync()
