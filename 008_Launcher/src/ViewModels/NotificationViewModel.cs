@@ -203,7 +203,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
 
     private async Task ReceiveNotifications(CancellationToken cancellationToken)
     {
-        AsyncServerStreamingCall<Notification> notificationStream = frontendClient.GetNotifications(new Empty());
+        using AsyncServerStreamingCall<Notification> notificationStream = frontendClient.GetNotifications(new Empty());
         while (await notificationStream.ResponseStream.MoveNext(cancellationToken).ConfigureAwait(true))
         {
             Notification notification = notificationStream.ResponseStream.Current;
