@@ -112,10 +112,11 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
             if (lanmemexQInstances.Length > 0)
             {
                 BringToFront(lanmemexQInstances[0]);
+                lanmemexQInstances[0].Dispose();
                 return;
             }
 
-            Process.Start(_fileSystem.Path.Combine(SelectedEnvironment.BinPath, "LanmemexQ.exe"));
+            Process.Start(_fileSystem.Path.Combine(SelectedEnvironment.BinPath, "LanmemexQ.exe"))?.Dispose();
             return;
         }
 
@@ -128,7 +129,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
             lanmemexQInstances[0].Dispose();
         }
 
-        Process.Start(_fileSystem.Path.Combine(SelectedEnvironment.BinPath, "LanmemexQ.exe"));
+        Process.Start(_fileSystem.Path.Combine(SelectedEnvironment.BinPath, "LanmemexQ.exe"))?.Dispose();
     }
 
     private void TryTerminate(Process process)
