@@ -18,7 +18,7 @@ public class WindowMinMax : Window {
     internal static extern bool SetWindowSubclass(nint hWnd, SUBCLASSPROC pfnSubclass, uint uIdSubclass, uint dwRefData);
 
     [DllImport("Comctl32.dll", SetLastError = true)]
-    internal static extern int DefSubclassProc(nint hWnd, uint uMsg, nint wParam, nint lParam);
+    internal static extern nint DefSubclassProc(nint hWnd, uint uMsg, nint wParam, nint lParam);
 
     private readonly SUBCLASSPROC SubClassDelegate;
 
@@ -29,7 +29,7 @@ public class WindowMinMax : Window {
         _ = SetWindowSubclass(hWnd, SubClassDelegate, 0, 0);
     }
 
-    private int WindowSubClass(nint hWnd, uint uMsg, nint wParam, nint lParam, nint uIdSubclass, uint dwRefData) {
+    private nint WindowSubClass(nint hWnd, uint uMsg, nint wParam, nint lParam, nint uIdSubclass, uint dwRefData) {
 
         switch (uMsg) {
 
@@ -57,7 +57,7 @@ public class WindowMinMax : Window {
         public System.Drawing.Point ptMaxTrackSize;
     };
 
-    public delegate int SUBCLASSPROC(
+    public delegate nint SUBCLASSPROC(
         nint hWnd,
         uint uMsg,
         nint wParam,
