@@ -63,7 +63,18 @@ namespace Launcher.Controls
             }
 
 
-            await signal.WaitAsync();
+            try
+            {
+                await signal.WaitAsync(token);
+            }
+            catch (OperationCanceledException)
+            {
+                // A cancelled sign-in returns the user-cancel result set above.
+            }
+            finally
+            {
+                webView.NavigationStarting -= WebView_NavigationStarting;
+            }
 
             return browserResult;
         }
