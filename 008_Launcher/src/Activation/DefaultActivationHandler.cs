@@ -73,8 +73,12 @@ public class DefaultActivationHandler : ActivationHandler<LaunchActivatedEventAr
 
     private void GetEnvironmentWorker_RunWorkerCompleted(object? sender, RunWorkerCompletedEventArgs e)
     {
-        // This runs even when DoWork threw (the exception arrives in e.Error), so the launcher
-        // view opens whether or not loading succeeded.
+        // This runs even when DoWork threw (the exception arrives in e.Error, which is logged), so
+        // the launcher view opens whether or not loading succeeded.
+        if (e.Error != null)
+        {
+            _logger.LogError(e.Error, "Loading the launcher environment failed");
+        }
         this._navigationService.NavigateTo(typeof(LauncherViewModel).FullName!); 
     }
 
