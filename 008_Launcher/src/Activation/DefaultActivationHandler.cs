@@ -123,10 +123,13 @@ public class DefaultActivationHandler : ActivationHandler<LaunchActivatedEventAr
     {
         var path = LauncherConfigurationHandler.GetLauncherLocalAppDataFolder();
         // Writes one start marker to a file in the launcher's local app data folder, independent
-        // of the injected logger.
-        new Serilog.LoggerConfiguration()
+        // of the injected logger, and closes the file again.
+        using (var startLogger = new Serilog.LoggerConfiguration()
             .WriteTo.File(path + "\\LanmemexLauncher-start.log")
-            .CreateLogger().Information("Started");
+            .CreateLogger())
+        {
+            startLogger.Information("Started");
+        }
 
         // Any exception from showing the main view is ignored, so the configuration check below
         // still runs.
