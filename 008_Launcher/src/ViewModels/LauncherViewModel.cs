@@ -597,6 +597,10 @@ namespace Launcher.ViewModels
                 executeSelfUpdateWorker.DoWork -= SelfUpdateWorker_DoWork;
                 executeSelfUpdateWorker.RunWorkerCompleted -= SelfUpdateWorker_RunWorkerCompleted;
 
+                //end the notification stream
+                cancelReceiver.Cancel();
+                cancelReceiver.Dispose();
+
                 eventsAttached = false;
             }
         }
@@ -671,7 +675,7 @@ namespace Launcher.ViewModels
             {
                 recievingNotifications = true;
                 LogstartRecieving();
-                var notificationStream = updateServiceClient.GetNotifications(new Empty());
+                using var notificationStream = updateServiceClient.GetNotifications(new Empty());
                 try
                 {
                     while (await notificationStream.ResponseStream.MoveNext(cancellationTokenSource.Token).ConfigureAwait(true))
