@@ -493,7 +493,7 @@ namespace Launcher.ViewModels
                         try
                         {
                             System.Uri imageUri = new(Environment.DealerImageUri);
-                            var httpClient = new HttpClient();
+                            using var httpClient = new HttpClient();
                             var imageStream = httpClient.GetByteArrayAsync(imageUri).Result;
                             var bitmapImage = new BitmapImage();
                             bitmapImage.SetSource(new MemoryStream(imageStream).AsRandomAccessStream());
