@@ -887,6 +887,7 @@ namespace Launcher.ViewModels
         private void SelfUpdateWorker_RunWorkerCompleted(object? sender, RunWorkerCompletedEventArgs e)
         {
             CheckingForUpdatesIsIdle = true;
+            ShowSelfUpdateFinished();
             if (UpdateDeploymentResult?.IsRegistered ?? false)
             {
                 try
