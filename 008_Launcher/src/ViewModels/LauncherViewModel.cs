@@ -932,7 +932,11 @@ namespace Launcher.ViewModels
             try
             {
                 PackageUpdateAvailabilityResult? result = checkSelfUpdateResult;
-                if (result != null)
+                if (e.Error != null)
+                {
+                    SelfUpdateStateText = "LauncherUpdateError".GetLocalized();
+                }
+                else if (result != null)
                 {
                     CheckingForUpdatesProgressIsActive = false;
 
