@@ -129,7 +129,7 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
 
     private void NotifyUpdateProgress()
     {
-        OnPropertyChanged(nameof(updateToVersionText));
+        OnPropertyChanged(nameof(UpdateToVersionText));
         OnPropertyChanged(nameof(ProgressInPercentageText));
         OnPropertyChanged(nameof(ProgressInPercentage));
         OnPropertyChanged(nameof(ProgressStep));
