@@ -1,6 +1,7 @@
 using Autofac;
 using Launcher.Core.Models;
 using Launcher.ViewModels;
+using Microsoft.Extensions.Logging;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
@@ -81,6 +82,7 @@ public sealed partial class LanmemexQUpdatePage : System.IDisposable
         catch (Exception ex)
         {
             string message = ex.Message;
+            App.Container.Resolve<ILogger<LanmemexQUpdatePage>>().LogError(exception, "Update error not shown: {message}", message);
         }
 
         ViewModel.GetSelectedLauncherEnvironmentCommand().Execute(null);
