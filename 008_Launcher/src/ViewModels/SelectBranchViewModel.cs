@@ -46,7 +46,7 @@ public class SelectBranchViewModel : ObservableRecipient, INotifyPropertyChanged
     {
         string[] searchparts = text.Split(',');
 
-        var result = SearchBranches(text, searchparts);
+        var result = SearchBranches(searchparts[0], searchparts);
 
         UpdateUI(result);
     }

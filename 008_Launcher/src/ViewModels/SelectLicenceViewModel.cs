@@ -49,7 +49,7 @@ public class SelectLicenceViewModel : ObservableRecipient, INotifyPropertyChange
     {
         string[] searchparts = text.Split(',');
 
-        var result = SearchLicences(text, searchparts);
+        var result = SearchLicences(searchparts[0], searchparts);
 
         UpdateUI(result);
     }
