@@ -139,8 +139,10 @@ public class Startup
         {
             logger.LogInformation("register application startpoint");
             // The callback runs after the server has started, when IServerAddressesFeature holds
-            // the bound addresses needed for the port file.
-            lifetime.ApplicationStarted.Register(() => { OnApplicationStarted(app); });
+            // the bound addresses needed for the port file. Nothing awaits its task, so a failure
+            // is logged here.
+            lifetime.ApplicationStarted.Register(() => { OnApplicationStarted(app).ContinueWith(
+                t => logger.LogCritical(t.Exception?.InnerException, "Start application failure"), TaskContinuationOptions.OnlyOnFaulted); });
             if (env.IsDevelopment())
             {
                 logger.LogInformation("set developers exception page");
@@ -180,7 +182,7 @@ public class Startup
         return logger;
     }
 
-    private static async void OnApplicationStarted(IApplicationBuilder app)
+    private static async Task OnApplicationStarted(IApplicationBuilder app)
     {
         // The availability check runs first, so its result is logged before the port is saved or
         // any job is scheduled.

@@ -132,3 +132,28 @@ public class ServiceTests(RunningService service) : IClassFixture<RunningService
         }
     }
 }
+
+/// <summary>The service started over an update-state file that an unfinished write left empty.</summary>
+[Collection(nameof(PosAdministrations))]
+public class ServiceStartTests
+{
+    [Fact]
+    public async Task AFailingStepAfterTheServerStartedIsLoggedAndTheServiceKeepsAnswering()
+    {
+        var stateFile = Path.Combine(PosAdministrations.DataDir, "TelnoRix", ".updatestate");
+        File.WriteAllText(stateFile, "");
+        var service = new RunningService();
+        try
+        {
+            await service.InitializeAsync();
+
+            await service.Client.GetVersionAsync(new Empty());
+            Assert.Contains(RunningService.LogEvents, e => e.MessageTemplate.Text == "Start application failure");
+        }
+        finally
+        {
+            await service.DisposeAsync();
+            File.Delete(stateFile);
+        }
+    }
+}
