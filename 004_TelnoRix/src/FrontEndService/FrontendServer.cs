@@ -108,9 +108,9 @@ namespace TelnoRix.FrontEndService
           }
         }
       }
-      catch (TaskCanceledException)
+      catch (OperationCanceledException)
       {
-        //ignore task is canceled
+        //ignore the client has canceled or left
         return;
       }
       finally
