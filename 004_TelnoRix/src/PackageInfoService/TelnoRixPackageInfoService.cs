@@ -79,7 +79,14 @@ namespace TelnoRix.PackageInfoService
         {
           // if that does not work try the queried package
           source += "packagequery";
-          result = await Package.CheckUpdateAvailabilityAsync();
+          try
+          {
+            result = await Package.CheckUpdateAvailabilityAsync();
+          }
+          catch (Exception e)
+          {
+            source += $"[error: {e.Message} ]";
+          }
         }
 
         status = result?.Availability ?? global::Windows.ApplicationModel.PackageUpdateAvailability.Error;
@@ -89,7 +96,7 @@ namespace TelnoRix.PackageInfoService
           case global::Windows.ApplicationModel.PackageUpdateAvailability.Unknown:
             resultMessage = $"No info about updates found " +
               $"(package={source} status = {status}, " +
-              $"error = {result?.ExtendedError.ToString()??"unknown"})";
+              $"error = {result?.ExtendedError?.ToString()??"unknown"})";
             break;
 
           case global::Windows.ApplicationModel.PackageUpdateAvailability.NoUpdates:
