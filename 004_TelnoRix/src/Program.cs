@@ -44,8 +44,8 @@ public static class Program
         }
         catch (ServiceNeedsAdminRightsException e)
         {
-            // Logs the service state and version and waits for a key press before the fatal entry
-            // and exit code 2.
+            // Logs the service state and version and, with a console to read it from, waits for a
+            // key press before the fatal entry and exit code 2.
             HandleAdminRightsException();
             Log.Fatal(e.Message);
             return 2; // exit code: started without admin rights
@@ -68,8 +68,11 @@ public static class Program
         var updateFrontendPackageInfo = TelnoRixPackageInfo.GetUpdateServicePackageVersionText();
         Log.Information($"Updateservice is {updateServiceState}");
         Log.Information($"Version: {updateFrontendPackageInfo}");
-        Console.WriteLine("Press any key to exit...");
-        Console.ReadKey();
+        if (!Console.IsInputRedirected)
+        {
+            Console.WriteLine("Press any key to exit...");
+            Console.ReadKey();
+        }
     }
 
     public static IHostBuilder CreateHostBuilder(string[] args)
@@ -190,7 +193,7 @@ public static class Program
         {
             // Creating the controller does not query the service. Reading Status does, and it
             // throws when no service has this name, which the catch turns into text.
-            var sc = new ServiceController("PelteTra Midetra Launcher app & Updateservice");
+            using var sc = new ServiceController("PelteTra Midetra Launcher app & Updateservice");
             switch (sc.Status)
             {
                 case ServiceControllerStatus.Running:
