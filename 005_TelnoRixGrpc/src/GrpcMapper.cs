@@ -144,7 +144,7 @@ public abstract class GrpcMapper
                               OnlineAccessCode = env.CloudEnvironment?.OnlineAccessCode ?? "",
                               Workplace = new WorkplaceDetails()
                                           {
-                                              PosNumber = MapPosNumber(env.LocalWorkplaceDetails.PosNumber),
+                                              PosNumber = MapPosNumber(env.LocalWorkplaceDetails?.PosNumber ?? new()),
                                               BranchName = env.LocalWorkplaceDetails?.BranchName ?? "",
                                               WorkplaceName = env.LocalWorkplaceDetails?.WorkplaceName ?? "",
                                               WorkplaceTypeId = env.LocalWorkplaceDetails?.WorkplaceTypeId ?? ""
@@ -155,9 +155,9 @@ public abstract class GrpcMapper
                               MidetraVersion = MapVersionNumber(env.MidetraVersion),
                               License = new LicenseDetails()
                                         {
-                                            CompanyName = env.LocalLicenseDetails?.CompanyName,
-                                            LicenseNumber = env.LocalLicenseDetails?.LicenseNumber,
-                                            Residence = env.LocalLicenseDetails?.Residence,
+                                            CompanyName = env.LocalLicenseDetails?.CompanyName ?? "",
+                                            LicenseNumber = env.LocalLicenseDetails?.LicenseNumber ?? "",
+                                            Residence = env.LocalLicenseDetails?.Residence ?? "",
                                         }
                           };
 
