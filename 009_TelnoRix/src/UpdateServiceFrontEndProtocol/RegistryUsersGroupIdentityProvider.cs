@@ -29,7 +29,7 @@ internal class RegistryUsersGroupIdentityProvider
     {
       using (var prTeam = new PrincipalContext(ContextType.Machine))
       {
-        var gp = GroupPrincipal.FindByIdentity(prTeam, usersGroupSid);
+        using var gp = GroupPrincipal.FindByIdentity(prTeam, usersGroupSid);
         if (gp is not null)
         {
           this.groupName = gp.ToString();
