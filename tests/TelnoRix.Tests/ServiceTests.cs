@@ -141,6 +141,7 @@ public class ServiceStartTests
     public async Task AFailingStepAfterTheServerStartedIsLoggedAndTheServiceKeepsAnswering()
     {
         var stateFile = Path.Combine(PosAdministrations.DataDir, "TelnoRix", ".updatestate");
+        Directory.CreateDirectory(Path.GetDirectoryName(stateFile)!);
         File.WriteAllText(stateFile, "");
         var service = new RunningService();
         try
