@@ -18,6 +18,9 @@ public class CoreRulesTests
         Assert.True(newer > older);
         Assert.True(older == new VersionNumber("2.9.5"));
         Assert.False(older == null);
+        VersionNumber? none = null;
+        Assert.True(none == null);
+        Assert.True(none < older && older > none);
     }
 
     [Theory]

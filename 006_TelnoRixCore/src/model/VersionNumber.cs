@@ -66,27 +66,27 @@ namespace TelnoRix.Core.model
 
         public static bool operator == (VersionNumber l, VersionNumber r)
         {
-            return l.CompareTo(r) == 0;
+            return Comparer<VersionNumber>.Default.Compare(l, r) == 0;
         }
         public static bool operator != (VersionNumber l, VersionNumber r)
         {
-            return l.CompareTo(r) != 0;
+            return Comparer<VersionNumber>.Default.Compare(l, r) != 0;
         }
         public static bool operator > (VersionNumber l, VersionNumber r)
         {
-            return l.CompareTo(r) > 0;
+            return Comparer<VersionNumber>.Default.Compare(l, r) > 0;
         }
         public static bool operator < (VersionNumber l, VersionNumber r)
         {
-            return l.CompareTo(r) < 0;
+            return Comparer<VersionNumber>.Default.Compare(l, r) < 0;
         }
         public static bool operator >= (VersionNumber l, VersionNumber r)
         {
-            return l.CompareTo(r) >= 0;
+            return Comparer<VersionNumber>.Default.Compare(l, r) >= 0;
         }
         public static bool operator <= (VersionNumber l, VersionNumber r)
         {
-            return l.CompareTo(r) <= 0;
+            return Comparer<VersionNumber>.Default.Compare(l, r) <= 0;
         }
 
         public override string ToString()
