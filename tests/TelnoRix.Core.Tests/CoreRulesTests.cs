@@ -2,7 +2,9 @@ using System.IO.Abstractions;
 using Microsoft.Extensions.Logging.Abstractions;
 using TelnoRix.Core.LanmemexQ;
 using TelnoRix.Core.model;
+using TelnoRix.Core.PackageLogic.midetra;
 using TelnoRix.Core.Self;
+using TelnoRix.Core.services;
 using TelnoRix.Core.util;
 
 namespace TelnoRix.Core.Tests;
@@ -74,6 +76,26 @@ public class CoreRulesTests
 
         Assert.Equal(ongoing, useCase.Handle());
         Assert.Equal(ongoing, stateFile.Load().IsUpdating);
+    }
+
+    [Fact]
+    public void MigrationEndsWhenTheToolWritesMoreThanThePipeHolds()
+    {
+        var programFiles = Directory.CreateTempSubdirectory().FullName;
+        var bin = Directory.CreateDirectory(Path.Combine(programFiles, "Lanmemex Software Launcher Managed", "PelteTra", "41.2.0", "bin"));
+        var tool = Path.Combine(bin.FullName, "QTaskRunnerCon.exe");
+        File.WriteAllText(tool, "#!/bin/sh\nseq 200000\n");
+        File.SetUnixFileMode(tool, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        var installations = new MidetraInstallations(new FileSystem(), new TestSpecialFolders(programFiles), NullLogger<MidetraInstallations>.Instance);
+
+        var migration = Task.Run(() => installations.RunMigration(MidetraEdition.Standard, new VersionNumber("41.2.0"), Guid.NewGuid()));
+
+        Assert.True(migration.Wait(TimeSpan.FromSeconds(30)) && migration.Result);
+    }
+
+    private sealed class TestSpecialFolders(string programFilesX86) : ISpecialFolderPath
+    {
+        public string ProgramFilesX86 => programFilesX86;
     }
 
     private sealed class TestSelfInformation(string commonAppDataPath) : ISelfInformation

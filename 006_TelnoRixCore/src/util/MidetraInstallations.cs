@@ -248,13 +248,14 @@ public class MidetraInstallations : IMidetraInstallations
     {
         var binPath = fileSystem.Path.Combine(ProgramLocation(edition, version), "bin", "QTaskRunnerCon.exe");
         
-        var migrationProcess = new Process();
+        using var migrationProcess = new Process();
         migrationProcess.StartInfo.FileName = binPath;
         migrationProcess.StartInfo.UseShellExecute = false;
         migrationProcess.StartInfo.RedirectStandardOutput = true;
         migrationProcess.StartInfo.Arguments = $"-c \"{id}\" -t dbmigratie";
         migrationProcess.OutputDataReceived += (sender, e) => logger.LogInformation("migration: {output}", e.Data ?? "");
         migrationProcess.Start();
+        migrationProcess.BeginOutputReadLine();
         migrationProcess.WaitForExit();
         
         logger.LogInformation("migration exitcode {exitcode}", migrationProcess.ExitCode);
