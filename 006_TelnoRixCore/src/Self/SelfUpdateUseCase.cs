@@ -50,23 +50,23 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
         if(latest.Version > selfInformation.Version)
         {
             logger.LogInformation($"starting update from {selfInformation.Version} to {latest.Version}");
-            await StartUpdate(latest);
-            return true;
+            return await StartUpdate(latest);
         }
         return false;
     }
 
-    private async Task StartUpdate(LatestPackageVersion newVersion)
+    private async Task<bool> StartUpdate(LatestPackageVersion newVersion)
     {
         if(newVersion.DownloadLocation == null)
         {
-            return;
+            return false;
         }
         var file = await DownloadAsync(newVersion.DownloadLocation);
         SanitizeUnpackDestionations();
         UnpackArchive(file);
-        StartSwap();
         SetInUpdateState(newVersion);
+        StartSwap();
+        return true;
     }
 
     private void SetInUpdateState(LatestPackageVersion newVersion)
@@ -82,7 +82,7 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
 
     private void StartSwap()
     {
-        var process = new System.Diagnostics.Process();
+        using var process = new System.Diagnostics.Process();
         process.StartInfo.FileName = fileSystem.Path.Combine(selfInformation.InstallPath, "Updater", UpdaterExeName);
         process.StartInfo.Arguments = "update";
         process.StartInfo.CreateNoWindow = true;
@@ -183,7 +183,7 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
     {
         try
         {
-            var process = new System.Diagnostics.Process();
+            using var process = new System.Diagnostics.Process();
             process.StartInfo.FileName = updaterExe;
             process.StartInfo.CreateNoWindow = true;
             process.StartInfo.UseShellExecute = false;
