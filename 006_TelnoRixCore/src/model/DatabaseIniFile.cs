@@ -61,6 +61,10 @@ namespace TelnoRix.Core.model
                     }
                     result = ReadConfigFromIniSection($"{ConnectionSection}/{connectionNumber}", connectionNumber);
                 }
+                else
+                {
+                    result = ReadAdministrationConfigs().FirstOrDefault() ?? result;
+                }
             }
 
             return result;
