@@ -20,7 +20,7 @@ namespace TelnoRix.Core.util
 
         public async Task Download(Uri from, Stream dest)
         {
-            HttpResponseMessage response = await httpClient.GetAsync(from);
+            using HttpResponseMessage response = await httpClient.GetAsync(from);
             if (response.IsSuccessStatusCode)
             {
                 // The destination stream is written to but never rewound or closed, so the caller
