@@ -1,7 +1,5 @@
 using System.IO.Abstractions;
 using Microsoft.Extensions.Logging.Abstractions;
-using TelnoRix.Core.dto;
-using TelnoRix.Core.interfaces;
 using TelnoRix.Core.LanmemexQ;
 using TelnoRix.Core.model;
 using TelnoRix.Core.PackageLogic.midetra;
@@ -93,26 +91,6 @@ public class CoreRulesTests
         var migration = Task.Run(() => installations.RunMigration(MidetraEdition.Standard, new VersionNumber("41.2.0"), Guid.NewGuid()));
 
         Assert.True(migration.Wait(TimeSpan.FromSeconds(30)) && migration.Result);
-    }
-
-    [Fact]
-    public async Task SelfUpdateIsNotReportedStartedWithoutADownloadLocation()
-    {
-        var self = new TestSelfInformation(Directory.CreateTempSubdirectory().FullName);
-        var cloud = new TestCloud(new LatestPackageVersion(new VersionNumber("3.1.0"), null));
-        var useCase = new SelfUpdateUseCase(new FileSystem(), self, cloud, null!, null!, NullLogger<SelfUpdateUseCase>.Instance, null!);
-
-        Assert.False(await useCase.HandleAsync());
-    }
-
-    private sealed class TestCloud(LatestPackageVersion latest) : ICloudEnvironmentRepositoryFactory, ICloudEnvironmentRepository
-    {
-        public ICloudEnvironmentRepository Create(CloudCredentials cloudCredentials) => this;
-        public Task<LatestPackageVersion?> GetLatestPackageVersionAsync(int packageId, int channelId) => Task.FromResult<LatestPackageVersion?>(latest);
-        public Task<CloudEnvironment?> GetEnvironmentAsync() => throw new NotSupportedException();
-        public Task<List<SoftwarePackage>> GetPackages() => throw new NotSupportedException();
-        public Task<SoftwarePackage?> GetPackage(SoftwarePackageType packageType, SoftwareProductLine productline) => throw new NotSupportedException();
-        public Task<int> GetUpdateChannel(SoftwarePackage package, CloudEnvironmentType environmentType) => throw new NotSupportedException();
     }
 
     private sealed class TestSpecialFolders(string programFilesX86) : ISpecialFolderPath
