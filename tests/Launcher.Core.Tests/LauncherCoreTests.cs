@@ -1,5 +1,6 @@
 using System.IO.Abstractions;
 using Launcher.Core.Contracts.Services;
+using Launcher.Core.Helpers;
 using Launcher.Core.Models;
 using Launcher.Core.Services;
 using Microsoft.Extensions.Configuration;
@@ -7,6 +8,7 @@ using TelnoRix.Core.dto;
 using TelnoRix.Core.LanmemexQ;
 using TelnoRix.Core.model;
 using TelnoRix.Core.PackageLogic.midetra;
+using Protocol = TelnoRix.UpdateServiceFrontendProtocol;
 
 namespace Launcher.Core.Tests;
 
@@ -103,6 +105,20 @@ public class LauncherCoreTests
         local.LocalLicenseDetails.LicenseNumber = "";
         environment.Populate(new PelteTra.Components.POS.PosSetup.Models.PosConfiguration(), local);
         Assert.Equal("", environment.CurrentPosVersion); // no version without a licence
+    }
+
+    [Fact]
+    public void UpdateServiceEnvironmentsAreNamedWithOrWithoutALicence()
+    {
+        var response = new Protocol.EnvironmentsResponse
+        {
+            Environments = { new Protocol.Environment(), new Protocol.Environment { License = new Protocol.LicenseDetails() } }
+        };
+
+        new UpdateServiceEnvironmentsDecorator(response).Decorate();
+
+        Assert.Equal(("Administration 1", null, "Administration 2", "PelteTra"),
+            (response.Environments[0].Name, response.Environments[0].License, response.Environments[1].Name, response.Environments[1].License.CompanyName));
     }
 
     [Theory]

@@ -31,7 +31,7 @@ namespace Launcher.Core.Helpers
                 environment.Name = $"Administration {index}";
             }
 
-            if (string.IsNullOrWhiteSpace(environment.License.CompanyName))
+            if (environment.License != null && string.IsNullOrWhiteSpace(environment.License.CompanyName))
             {
                 environment.License.CompanyName = "PelteTra";
             }

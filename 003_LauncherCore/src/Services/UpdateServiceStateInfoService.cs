@@ -200,7 +200,7 @@ public class UpdateServiceStateInfoService : IUpdateServiceStateInfoService
                 newEnv.HasValidCloudEnvironmentId = true;
                 newEnv.MidetraVersion = UpdateServiceEnvironmentMapper.MapVersion(env.MidetraVersion);
 
-                newEnv.LicenseDescription = env.License.CompanyName;
+                newEnv.LicenseDescription = env.License?.CompanyName ?? "";
                 newEnv.Workplace.BranchName = env.Workplace.BranchName;
                 newEnv.Workplace.BranchNumber = env.Workplace.PosNumber.Branch;
                 newEnv.Workplace.WorkplaceNumber = env.Workplace.PosNumber.Pos;
