@@ -38,6 +38,7 @@ public class LauncherCoreTests
         Assert.False(edit.HasValidData);
         Assert.Equal(["InvalidDealerSupportPhoneNumber"], edit.GetErrors(nameof(edit.DealerSupportPhoneNumber)).Cast<string>());
         Assert.Equal(["InvalidDealerImageUri"], edit.GetErrors("DealerImageUrlInput").Cast<string>());
+        Assert.Empty(edit.GetErrors(nameof(edit.RemoteAssistanceProcessPath)).Cast<object>()); // valid: none of the others' errors
 
         edit.DealerSupportPhoneNumber = "+31 (0)58 123-4567";
         edit.DealerImageUriText = "bolt"; // a dealer's shortcut

@@ -109,13 +109,13 @@ public class EditableLauncherSettings : IEditableLauncherSettings, INotifyProper
 
     public IEnumerable GetErrors(string? propertyName)
     {
-        if (string.IsNullOrEmpty(propertyName) || !_validationErrors.ContainsKey(propertyName))
+        if (string.IsNullOrEmpty(propertyName))
         {
             return _validationErrors;
         }
         else
         {
-            return _validationErrors[propertyName];
+            return _validationErrors.GetValueOrDefault(propertyName) ?? Array.Empty<string>();
 
         }
     }
