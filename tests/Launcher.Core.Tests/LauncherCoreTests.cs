@@ -122,6 +122,15 @@ public class LauncherCoreTests
             (response.Environments[0].Name, response.Environments[0].License, response.Environments[1].Name, response.Environments[1].License.CompanyName));
     }
 
+    [Fact]
+    public async Task ALaunchReturnsNoExitCodeOfAnEarlierRun()
+    {
+        var launcher = new AppLauncherService("/bin/false", "", "", true, false, false); // exits with 1
+        Assert.Equal(-1, launcher.Launch());
+        await Task.Delay(1000);
+        Assert.Equal(-1, launcher.Launch());
+    }
+
     [Theory]
     [InlineData("F12", 12)]
     [InlineData("F", -1)]

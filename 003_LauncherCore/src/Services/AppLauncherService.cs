@@ -24,7 +24,7 @@ public class AppLauncherService
     /// <summary>
     /// Written by the worker thread and read by Launch; -1 means no exit code has been collected.
     /// </summary>
-    private int exitCode = -1;
+    private volatile int exitCode = -1;
 
     /// <summary>
     /// Every constructor overwrites this field, so the true initializer never takes effect.
@@ -75,11 +75,11 @@ public class AppLauncherService
         worker.DoWork += new DoWorkEventHandler(AppLauncherBackgroundWorker);
         if (!worker.IsBusy)
         {
+            exitCode = -1;
             worker.RunWorkerAsync();
         }
 
-        // Returns immediately after scheduling the worker, so this is normally -1 or a value left
-        // by an earlier run.
+        // Returns immediately after scheduling the worker, so this is normally -1: no exit code yet.
         return exitCode;
     }
 
