@@ -86,9 +86,9 @@ public class AppLauncherService
     public void AppLauncherBackgroundWorker(object sender, DoWorkEventArgs e)
     {
         exitCode = -1;
-        // Removes every ".exe" in the name, with case-sensitive matching; for example
-        // "notepad.exe" is looked up as "notepad".
-        var activateProcess = Process.GetProcessesByName(startInfo.FileName.Replace(".exe", ""));
+        // Takes the name without its folder and removes every ".exe" in it, with case-sensitive
+        // matching; for example "C:\Test\notepad.exe" is looked up as "notepad".
+        var activateProcess = Process.GetProcessesByName(Path.GetFileName(startInfo.FileName).Replace(".exe", ""));
 
         if (activateProcess.Length == 0)
         {
@@ -103,6 +103,11 @@ public class AppLauncherService
             {
                 SwitchToThisWindow(proc.MainWindowHandle, true);
             }
+        }
+
+        foreach (var process in activateProcess)
+        {
+            process.Dispose();
         }
     }
 
