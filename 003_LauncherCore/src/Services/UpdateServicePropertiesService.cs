@@ -27,7 +27,7 @@ public class UpdateServicePropertiesService : Contracts.Services.IUpdateServiceP
 
         return new()
         {
-            FileName = "LanmemexQ.exe",
+            FileName = path + "\\LanmemexQ.exe",
             WorkingDirectory = path,
             UseShellExecute = false
         };
