@@ -28,10 +28,17 @@ internal class LauncherSettingsWriterService : ISettingsReadWriter
 
     public async void SaveSettings(LauncherAppSettings settings)
     {
-        await Task.Run(() =>
+        try
         {
-            Save(settings);
-        });
+            await Task.Run(() =>
+            {
+                Save(settings);
+            });
+        }
+        catch (Exception e) when (e is IOException or UnauthorizedAccessException)
+        {
+            // Not written: the configuration keeps the saved settings until the launcher ends.
+        }
     }
 
     private static void Save(LauncherAppSettings settings)
