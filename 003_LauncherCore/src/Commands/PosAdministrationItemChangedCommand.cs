@@ -39,9 +39,9 @@ namespace Launcher.Core.Commands
                                 PosAdministrationHandler.Instance.SetLanmemexQAdministration(administration.ConfigId.Value);
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
-                            //no action
+                            PosAdministrationHandler.Instance.InvokeHandlePosAdministrationException(ex);
                         }
                     }
                 }

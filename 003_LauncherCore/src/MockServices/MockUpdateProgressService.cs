@@ -112,6 +112,7 @@ namespace Launcher.Core.MockServices
             OnPropertyChanged("UpdateProgressStep");
             OnPropertyChanged("UpdateProgressPercentage");
             OnPropertyChanged("UpdateProgressStepDescription");
+            OnPropertyChanged("UpdateProgressStepUpdateDetails");
             OnPropertyChanged("UpdateProgressStepUpdateAds");
         }
 
@@ -148,6 +149,7 @@ namespace Launcher.Core.MockServices
         public void InvokeUpdateMessage(string progressMessage)
         {
             updateProgress.UpdateDetails = progressMessage;
+            OnPropertyChanged("UpdateProgressStepUpdateDetails");
             OnUpdateProgressEvent?.Invoke(updateProgress);
         }
     }

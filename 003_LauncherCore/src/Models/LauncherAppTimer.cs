@@ -29,7 +29,7 @@ public class LauncherAppTimer : ITimer, IDisposable
 		}
 		remove
 		{
-			if (handlers != null)
+			if (handlers != null && handlers.ContainsKey(value))
 			{
 				systemTimer!.Elapsed -= handlers[value]?.Last();
 				handlers[value]?.RemoveAt(handlers[value]!.Count - 1);
@@ -81,7 +81,7 @@ public class LauncherAppTimer : ITimer, IDisposable
 	protected virtual void Dispose(bool disposing)
 	{
 		if (isDisposed) return;
-		if ((handlers != null) && disposing && handlers.Any())
+		if ((handlers != null) && disposing)
 		{
 			// dispose managed state (managed objects)
 			foreach (var list in handlers.Values)

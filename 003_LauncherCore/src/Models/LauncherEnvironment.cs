@@ -102,7 +102,7 @@ public class LauncherEnvironment : ILauncherEnvironment, IDisposable
             Relation = new Relation() { Name = localEnvironment.LocalWorkplaceDetails.BranchName }
         };
         HasMultipleOnlineAdministrations = false;
-        HasMultiplePosAdministrations = posConfiguration.AvailableDatabaseEnvironments.DatabaseEnvironments.Count > 0;
+        HasMultiplePosAdministrations = posConfiguration.AvailableDatabaseEnvironments.DatabaseEnvironments.Count > 1;
         HasRemoteDesktopSupport = true;
         HasPosAdministrations = true;
         HasValidOnlineLicence = true;

@@ -47,6 +47,7 @@ public class UpdateProgressService : IUpdateProgressService, INotifyPropertyChan
     public void InvokeUpdateMessage(string progressMessage)
     {
         this.updateProgress.UpdateDetails = progressMessage;
+        OnPropertyChanged(nameof(UpdateProgressStepUpdateDetails));
         OnUpdateProgressEvent?.Invoke(this.updateProgress);
     }
 
@@ -57,6 +58,7 @@ public class UpdateProgressService : IUpdateProgressService, INotifyPropertyChan
         OnPropertyChanged(nameof(UpdateProgressStep));
         OnPropertyChanged(nameof(UpdateProgressPercentage));
         OnPropertyChanged(nameof(UpdateProgressStepDescription));
+        OnPropertyChanged(nameof(UpdateProgressStepUpdateDetails));
         OnPropertyChanged(nameof(UpdateProgressStepUpdateAds));
     }
 

@@ -211,7 +211,7 @@ public class UpdateServiceStateInfoService : IUpdateServiceStateInfoService
             else
             {
                 _logger.LogInformation("ReadCloudEnvironment did not return environment info for env {id}",
-                    selectedEnvironment.Id);
+                    selectedEnvironment?.Id);
             }
         }
         else
