@@ -195,10 +195,14 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
 
         /// <summary>
         /// Random.Next(Count) yields an index from 0 to Count-1, so with 25 hits the index runs
-        /// from 0 to 24.
+        /// from 0 to 24. With no hits left there is no image: PixabayNoResultException.
         /// </summary>
         private static Hit GetRandomImageUrl(List<Hit> imagesQueryResultFiltered)
         {
+            if (imagesQueryResultFiltered.Count == 0)
+            {
+                throw new PixabayNoResultException();
+            }
             var random = new Random();
             int randomIndex = random.Next(imagesQueryResultFiltered.Count);
             var randomImageUrl = imagesQueryResultFiltered[randomIndex];
