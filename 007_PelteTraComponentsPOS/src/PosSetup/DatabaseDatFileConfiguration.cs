@@ -149,7 +149,7 @@ namespace PelteTra.Components.POS.PosSetup
             }
             catch (InstallationRequirementExceptions)
             {
-                result = configurationsEnvs.DatabaseEnvironments[0];
+                result = configurationsEnvs.DatabaseEnvironments.FirstOrDefault() ?? throw new PosProductDatabaseConfigurationsEmptyException();
             }
 
             return result;

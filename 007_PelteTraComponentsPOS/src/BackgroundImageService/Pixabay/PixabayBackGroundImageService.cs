@@ -241,12 +241,12 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
         public async Task<ImagesQueryResult?> GetImagesQueryResult()
         {
             ImagesQueryResult? imagesQueryResult = null;
-            var client = new HttpClient();
+            using var client = new HttpClient();
             client.BaseAddress = new Uri(_url);
             client.Timeout = TimeSpan.FromSeconds(5); // timeouts if there is no response in 5 sec.
 
             String queryParameters = _parameters.GetQuery();
-            var response = await client.GetAsync("/api/?" + queryParameters);
+            using var response = await client.GetAsync("/api/?" + queryParameters);
             if (HttpClientHelper.IsValidResponse("Get images list", response))
             {
                 imagesQueryResult = HttpClientHelper.ReadResponse<ImagesQueryResult>("images", response, JsonNamingPolicy.CamelCase);
@@ -264,7 +264,7 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
         public async Task<string?> GetImage(string imageUrl)
         {
             string formattingResult = "";
-            var client = new HttpClient();
+            using var client = new HttpClient();
             // This client keeps the default 100-second timeout, unlike the 5-second list call.
             // GetByteArrayAsync throws on a non-success status.
             byte[] imageBytes = await client.GetByteArrayAsync(imageUrl);
