@@ -36,7 +36,6 @@ public class Validation
 
         void ShowErrors()
         {
-            // GetErrors may answer a name without errors with other entries; only messages count.
             var errors = names.SelectMany(n => provider.GetErrors(n).OfType<string>()).ToList();
             textBox.Description = errors.Count == 0 ? null : string.Join(Environment.NewLine, errors);
         }
