@@ -458,15 +458,15 @@ public class UpdateServiceClientService
     }
     else
     {
-      response = GetAsyncServerStreamingCall<Notification>( new Notification() );
+      response = GetAsyncServerStreamingCall( new Notification() );
     }
     return response;
   }
 
-  private static AsyncServerStreamingCall<Notification> GetAsyncServerStreamingCall<Notification>(Notification response)
+  private static AsyncServerStreamingCall<Notification> GetAsyncServerStreamingCall(Notification response)
   {
     return new AsyncServerStreamingCall<Notification>(
-      (IAsyncStreamReader<Notification>)(object)new DummyNotificationStreamReader(),
+      new DummyNotificationStreamReader(),
       Task.FromResult( new Metadata() ),
       () => new Status( StatusCode.Unavailable, "" ),
       () => new Metadata(),
@@ -500,7 +500,7 @@ public class UpdateServiceClientService
     }
     else
     {
-      response = GetAsyncServerStreamingCall<Notification>( new Notification() );
+      response = GetAsyncServerStreamingCall( new Notification() );
     }
     return response;
   }
