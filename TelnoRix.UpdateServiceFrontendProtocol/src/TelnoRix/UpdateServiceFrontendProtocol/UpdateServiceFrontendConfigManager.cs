@@ -70,15 +70,12 @@ namespace TelnoRix.UpdateServiceFrontendProtocol
         private static string GetUpdateServiceConfigurationPath()
         {
             CheckUpdateServiceConfigurationPath();
-            string commonAppFolder = GetCommonAppDataFolder();
-            string configFile = System.IO.Path.Combine(commonAppFolder, subFolderPath, configFileName);
-            return configFile;
+            return System.IO.Path.Combine(GetCommonAppDataFolder(), subFolderPath, configFileName);
         }
 
         private static string GetCommonAppDataFolder()
         {
-            string commonAppFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
-            return commonAppFolder;
+            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
         }
 
         public static int GetBoundPort()
