@@ -21,9 +21,9 @@ namespace UpdateServiceFrontEnd
             return GetAddress(GetBoundPort());
         }
 
-        private static string GetAddress(int p)
+        private static string GetAddress(int port)
         {
-            return "http://127.0.0.1:" + p;
+            return "http://127.0.0.1:" + port;
         }
 
         public static int GetBoundPort()

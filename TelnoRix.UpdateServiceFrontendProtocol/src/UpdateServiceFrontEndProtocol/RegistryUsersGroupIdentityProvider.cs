@@ -27,9 +27,9 @@ internal class RegistryUsersGroupIdentityProvider
   {
     if (this.groupName == null)
     {
-      using (var prTeam = new PrincipalContext(ContextType.Machine))
+      using (var principalContext = new PrincipalContext(ContextType.Machine))
       {
-        using var gp = GroupPrincipal.FindByIdentity(prTeam, usersGroupSid);
+        using var gp = GroupPrincipal.FindByIdentity(principalContext, usersGroupSid);
         if (gp is not null)
         {
           this.groupName = gp.ToString();
