@@ -25,14 +25,14 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
 
     public SelfUpdateUseCase(
         IFileSystem fileSystem,
-        ISelfInformation productVerions,
+        ISelfInformation selfInformation,
         ICloudEnvironmentRepositoryFactory envRepoFactory,
         IDownloadService downloadService,
         ITempDirectoryManager tempManager,
         ILogger<SelfUpdateUseCase> logger,
         ISelfUpdateStateFile stateFile)
     {
-        selfInformation = productVerions;
+        this.selfInformation = selfInformation;
         envRepo = envRepoFactory.Create(new LanmemexQ.CloudCredentials());
         this.downloadService = downloadService;
         this.tempManager = tempManager;
@@ -62,7 +62,7 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
             return false;
         }
         var file = await DownloadAsync(newVersion.DownloadLocation);
-        SanitizeUnpackDestionations();
+        SanitizeUnpackDestinations();
         UnpackArchive(file);
         SetInUpdateState(newVersion);
         StartSwap();
@@ -92,7 +92,7 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
         logger.LogInformation("self updater process started");
     }
 
-    private void SanitizeUnpackDestionations()
+    private void SanitizeUnpackDestinations()
     {
         if(fileSystem.Directory.Exists(ServiceOldLocation))
             fileSystem.Directory.Delete(ServiceOldLocation, true);
@@ -166,7 +166,7 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
         var newUpdater = fileSystem.Path.Combine(UpdaterNewLocation, UpdaterExeName);
         if(fileSystem.File.Exists(newUpdater))
         {
-            ValideUpdaterStarts(newUpdater);
+            ValidateUpdaterStarts(newUpdater);
             InstallNewUpdater();
             logger.LogInformation("new updater installed");
         }
@@ -179,7 +179,7 @@ internal class SelfUpdateUseCase : ISelfUpdateUseCase
         fileSystem.Directory.Move(UpdaterNewLocation, UpdaterLocation);
     }
 
-    private void ValideUpdaterStarts(string updaterExe)
+    private void ValidateUpdaterStarts(string updaterExe)
     {
         try
         {
