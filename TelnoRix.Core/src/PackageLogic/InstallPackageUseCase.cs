@@ -80,7 +80,7 @@ internal class InstallPackageUseCase : IInstallPackageUseCase
                     processId,
                     messageService.InstallingCompletedMessage
                 );
-                NotifySuccessfullSoftwarePackageInstallationResult(updatedToVersion);
+                NotifySuccessfulSoftwarePackageInstallationResult(updatedToVersion);
             }
         }
         catch (Exception ex)
@@ -106,7 +106,7 @@ internal class InstallPackageUseCase : IInstallPackageUseCase
         );
     }
 
-    private void NotifySuccessfullSoftwarePackageInstallationResult(
+    private void NotifySuccessfulSoftwarePackageInstallationResult(
         VersionNumber updatedToVersion
     )
     {

@@ -55,23 +55,23 @@ internal class MidetraInstaller : IPackageInstaller
     )
     {
         var optimisticInstallVersion = version;
-        VersionNumber idenifiedInstallVersion;
+        VersionNumber identifiedInstallVersion;
         if (!midetraInstallations.CheckInstalled(edition, optimisticInstallVersion))
         {
-            idenifiedInstallVersion = midetraInstallations.InstallVersion(
+            identifiedInstallVersion = midetraInstallations.InstallVersion(
                     edition,
                     downloadFile
             );
-            if (!idenifiedInstallVersion.Equals(optimisticInstallVersion))
+            if (!identifiedInstallVersion.Equals(optimisticInstallVersion))
             {
-                ReportSoftwarePackageVersionsMismatch(version, idenifiedInstallVersion);
+                ReportSoftwarePackageVersionsMismatch(version, identifiedInstallVersion);
             }
         }
         else
         {
-            idenifiedInstallVersion = optimisticInstallVersion;
+            identifiedInstallVersion = optimisticInstallVersion;
         }
-        return idenifiedInstallVersion;
+        return identifiedInstallVersion;
     }
 
 
