@@ -23,8 +23,8 @@ namespace TelnoRix.Core.exceptions
         {
         }
 
-        public ErrorDownloadingFromUrlException(string message)
-            : base($"error downloading from url '{message}'")
+        public ErrorDownloadingFromUrlException(string url)
+            : base($"error downloading from url '{url}'")
         {
         }
 
