@@ -247,8 +247,7 @@ namespace TelnoRix.Core.services
         private string GetExplicitFilePath(LocalEnvironment env)
         {
             string fileName = GetExplicitFileName(env);
-            string filePath = commonAppDataPath + @"\LanmemexQ\" + fileName;
-            return filePath;
+            return commonAppDataPath + @"\LanmemexQ\" + fileName;
         }
 
         private string GetExplicitFileName(LocalEnvironment env)

@@ -212,9 +212,7 @@ public class MidetraInstallations : IMidetraInstallations
     {
         var basePath = InstallationRoot(edition);
 
-        var targetPath = fileSystem.Path.Combine(basePath, version.ToString());
-
-        return targetPath;
+        return fileSystem.Path.Combine(basePath, version.ToString());
     }
 
     private static MidetraEdition DetectEdition(FileVersionInfo versionInfo)
@@ -234,14 +232,12 @@ public class MidetraInstallations : IMidetraInstallations
 
     private string AppFolderNaam(MidetraEdition edition)
     {
-        var folderName = edition switch
+        return edition switch
         {
             MidetraEdition.Standard => "PelteTra",
             MidetraEdition.GKS => "PelteTra GKS",
             _ => throw new NotImplementedException()
         };
-
-        return folderName;
     }
 
     public bool RunMigration(MidetraEdition edition, VersionNumber version, Guid id)
