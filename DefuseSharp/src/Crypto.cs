@@ -83,14 +83,14 @@ public static class Crypto
 
     private static void VerifyHMAC(byte[] cipher, byte[] authenticationKey)
     {
-        var cipherRange = new ArraySegment<byte>(cipher, cipher.Length - Core.MacByteSize, Core.MacByteSize);
+        var macRange = new ArraySegment<byte>(cipher, cipher.Length - Core.MacByteSize, Core.MacByteSize);
         var rawCipherRange = new ArraySegment<byte>(cipher, 0, cipher.Length - Core.MacByteSize);
 
         var hmacSha256 = new HMACSHA256(authenticationKey);
         try
         {
             var hmacOfData = hmacSha256.ComputeHash(rawCipherRange.ToArray());
-            if (!CryptographicOperations.FixedTimeEquals(hmacOfData, cipherRange))
+            if (!CryptographicOperations.FixedTimeEquals(hmacOfData, macRange))
                 throw new Exception("Wrong key or modified cipher");
         }
         finally
@@ -139,7 +139,6 @@ public static class Crypto
 
         for (var i = 0; i < input.Length; i++)
         {
-            byte mask;
             byte b = input[i];
             if (xorMask.Count == 0)
             {
@@ -162,8 +161,8 @@ public static class Crypto
                 }
             }
 
-            mask = xorMask.Dequeue();
-            output[i] = (byte)((int)b ^ (int)mask);
+            var mask = xorMask.Dequeue();
+            output[i] = (byte)(b ^ mask);
         }
 
         return output;

@@ -49,21 +49,19 @@ internal static class DefuseEncoding
             throw new EncodingException($"Header must be {SerializeHeaderBytes} bytes");
         using var hasher = SHA256.Create();
 
-        byte[] hash;
-
         var hashSizeInBytes = hasher.HashSize / 8;
 
         var buffer = new byte[header.Length + bytes.Length + hashSizeInBytes];
 
-        var numBytesRead = 0;
-        Array.Copy(header, 0, buffer, numBytesRead, header.Length);
-        numBytesRead += header.Length;
+        var bytesWritten = 0;
+        Array.Copy(header, 0, buffer, bytesWritten, header.Length);
+        bytesWritten += header.Length;
 
-        Array.Copy(bytes, 0, buffer, numBytesRead, bytes.Length);
-        numBytesRead += bytes.Length;
+        Array.Copy(bytes, 0, buffer, bytesWritten, bytes.Length);
+        bytesWritten += bytes.Length;
 
-        hash = hasher.ComputeHash(buffer, 0, numBytesRead);
-        Array.Copy(hash, 0, buffer, numBytesRead, hash.Length);
+        var hash = hasher.ComputeHash(buffer, 0, bytesWritten);
+        Array.Copy(hash, 0, buffer, bytesWritten, hash.Length);
 
         return ToHexString(buffer);
     }
@@ -101,9 +99,9 @@ internal static class DefuseEncoding
 
     public static int GetHexVal(Char hex)
     {
-        if (hex >= '0' && hex < ':') return hex - '0';
-        if (hex >= 'A' && hex < 'G') return hex - '7';
-        if (hex >= 'a' && hex < 'g') return hex - 'W';
+        if (hex >= '0' && hex <= '9') return hex - '0';
+        if (hex >= 'A' && hex <= 'F') return hex - 'A' + 10;
+        if (hex >= 'a' && hex <= 'f') return hex - 'a' + 10;
         throw new EncodingException("Not a valid hex digit");
     }
 

@@ -6,7 +6,7 @@ namespace DefuseSharp;
 
 public class Key
 {
-    public static Key createNewRandomKey()
+    public static Key CreateNewRandomKey()
     {
         return new Key(RandomNumberGenerator.GetBytes(KeyByteSize));
     }
