@@ -38,7 +38,6 @@ namespace FenlaTor
         public async Task<AuthenticationResponse> Authenticate(ICredentials authenticationRequest, CancellationToken cancellationToken = default)
         {
             var httpClient = httpClientFactory.CreateClient();
-            var httpInvoker = httpClient;
             var tokenRequest = new PasswordTokenRequest()
             {
                 Address = await GetTokenEndpoint(httpClient),
@@ -47,7 +46,7 @@ namespace FenlaTor
                 UserName = authenticationRequest.UserName,
                 Password = authenticationRequest.Password,
             };
-            var tokenResponse = await httpInvoker.RequestPasswordTokenAsync(tokenRequest, cancellationToken);
+            var tokenResponse = await httpClient.RequestPasswordTokenAsync(tokenRequest, cancellationToken);
             if (tokenResponse.IsError)
             {
                 throw CreateException(tokenResponse);
@@ -110,7 +109,6 @@ namespace FenlaTor
 
         private async Task PerformDiscovery(HttpClient httpClient)
         {
-            var httpInvoker = httpClient;
             var discoveryRequest = new DiscoveryDocumentRequest
             {
                 Address = config.Endpoint,
@@ -120,7 +118,7 @@ namespace FenlaTor
                     AllowHttpOnLoopback = true,
                 }
             };
-            var discoveryResponse = await httpInvoker.GetDiscoveryDocumentAsync(discoveryRequest);
+            var discoveryResponse = await httpClient.GetDiscoveryDocumentAsync(discoveryRequest);
             if (discoveryResponse.IsError)
             {
                 throw new AuthenticationFailureException(

@@ -37,8 +37,7 @@ namespace FenlaTor
             currentToken = null;
             lastRetrieve = clock.GetCurrentInstant();
 
-            var result = await authService.Authenticate(credentials);
-            currentToken = result;
+            currentToken = await authService.Authenticate(credentials);
             return currentToken.AccessToken;
         }
 
