@@ -3,7 +3,7 @@
  * keeps the hits that carry no excluded tag, picks one at random and downloads it as base64. Each
  * setting property calls the helper afresh on every access. PopulatePixabayRequestParameters feeds
  * PixabayHttpClient. Its list call must return before the chosen hit's LargeImageURL is fetched by
- * its second call. PixaBayParameters collects the query pairs and renders them URL-encoded.
+ * its second call. PixabayParameters collects the query pairs and renders them URL-encoded.
  */
 using Microsoft.Extensions.Configuration;
 using PelteTra.Components.POS.Helpers;
@@ -42,9 +42,9 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
         /// Fixed filters are always sent. Category and q are sent only when they have a value, so
         /// an empty configured category searches across all categories.
         /// </summary>
-        public PixaBayParameters PopulatePixabayRequestParameters(DateTime dateTime)
+        public PixabayParameters PopulatePixabayRequestParameters(DateTime dateTime)
         {
-            var parameters = new PixaBayParameters();
+            var parameters = new PixabayParameters();
             parameters.Add("key", PixabayKey);
             parameters.Add("image_type", "photo");
             parameters.Add("orientation", "horizontal");
@@ -147,7 +147,7 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
         {
             var httpClient = new PixabayHttpClient(Url, PopulatePixabayRequestParameters(dateTime));
             ImagesQueryResult imagesQueryResult = await httpClient.GetImagesQueryResult();
-            Hit imageHit = GetRandomImageUrl(imagesQueryResult);
+            Hit imageHit = GetRandomImageHit(imagesQueryResult);
             string imageUrl = imageHit.LargeImageURL;
             string base64Format = await httpClient.GetImage(imageUrl);
             return new BackgroundImageDetails()
@@ -159,10 +159,10 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
                 Url = imageHit.LargeImageURL
             };
         }
-        private Hit GetRandomImageUrl(ImagesQueryResult imagesQueryResult)
+        private Hit GetRandomImageHit(ImagesQueryResult imagesQueryResult)
         {
             var imagesQueryResultFiltered = FilterImagesQueryResult(imagesQueryResult);
-            return GetRandomImageUrl(imagesQueryResultFiltered);
+            return GetRandomImageHit(imagesQueryResultFiltered);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
         /// Random.Next(Count) yields an index from 0 to Count-1, so with 25 hits the index runs
         /// from 0 to 24. With no hits left there is no image: PixabayNoResultException.
         /// </summary>
-        private static Hit GetRandomImageUrl(List<Hit> imagesQueryResultFiltered)
+        private static Hit GetRandomImageHit(List<Hit> imagesQueryResultFiltered)
         {
             if (imagesQueryResultFiltered.Count == 0)
             {
@@ -205,8 +205,7 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
             }
             var random = new Random();
             int randomIndex = random.Next(imagesQueryResultFiltered.Count);
-            var randomImageUrl = imagesQueryResultFiltered[randomIndex];
-            return randomImageUrl;
+            return imagesQueryResultFiltered[randomIndex];
         }
     }
     /// <summary>
@@ -232,8 +231,8 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
     {
 
         private readonly String _url = String.Empty;
-        private readonly PixaBayParameters _parameters;
-        public PixabayHttpClient(String url, PixaBayParameters parameters)
+        private readonly PixabayParameters _parameters;
+        public PixabayHttpClient(String url, PixabayParameters parameters)
         {
             _url = url;
             _parameters = parameters;
@@ -263,7 +262,6 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
 
         public async Task<string?> GetImage(string imageUrl)
         {
-            string formattingResult = "";
             using var client = new HttpClient();
             // This client keeps the default 100-second timeout, unlike the 5-second list call.
             // GetByteArrayAsync throws on a non-success status.
@@ -273,8 +271,7 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
                 throw new PixabayImageLoadException();
             }
 
-            formattingResult = Convert.ToBase64String(imageBytes);
-            return formattingResult;
+            return Convert.ToBase64String(imageBytes);
         }
     }
     #endregion
@@ -283,10 +280,10 @@ namespace PelteTra.Components.POS.BackgroundImageService.Pixabay
     /// Wraps the collection returned by ParseQueryString, whose ToString URL-encodes the pairs. For
     /// example, key=a and q=a b render as "key=a&amp;q=a+b".
     /// </summary>
-    public class PixaBayParameters
+    public class PixabayParameters
     {
         private readonly System.Collections.Specialized.NameValueCollection parameters;
-        public PixaBayParameters()
+        public PixabayParameters()
         {
             parameters = HttpUtility.ParseQueryString(string.Empty);
         }
