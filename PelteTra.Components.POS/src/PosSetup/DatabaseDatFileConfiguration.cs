@@ -174,11 +174,9 @@ namespace PelteTra.Components.POS.PosSetup
                 Directory.CreateDirectory(directoryName);
             }
 
-            string? lastUsedFileName = directoryName +
+            return directoryName +
                 "\\" +
                 DatabaseConfigurationsFileName;
-
-            return lastUsedFileName;
         }
     }
 }

@@ -67,17 +67,15 @@ namespace PelteTra.Components.POS.PosSetup
             var dbFileCfg = new DatabaseFileConfiguration(posProductIdentifier);
             var dbEnv = dbFileCfg.GetFirstOrLastUsedDatabaseEnvironment();
 
-            var result = new Administration
+            return new Administration
             {
                 DatabaseEnvironment = dbEnv,
             };
-
-            return result;
         }
 
         public void SetLanmemexQAdministration(Guid configId) 
         {
-            SetAdministration("LanmemexQ", configId);
+            SetAdministration(PosProductIdentifiers.LanmemexQ, configId);
         }
 
         public void SetAdministration(string posProductIdentifier, Guid configId)

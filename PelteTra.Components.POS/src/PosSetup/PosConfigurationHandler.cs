@@ -15,7 +15,7 @@ namespace PelteTra.Components.POS.PosSetup
             try
             {
                 var dbFileCfg = new DatabaseFileConfiguration(posProductIdentifier);
-                var dbEnv = dbFileCfg.GetFirstOrLastUsedDatabaseEnvironment();
+                dbFileCfg.GetFirstOrLastUsedDatabaseEnvironment();
 
                 return true;
             }
@@ -33,7 +33,7 @@ namespace PelteTra.Components.POS.PosSetup
             }
         }
 
-        public static DatabaseEnvironmentRoot GetPosDatabaseEnvirionments(string posProductIdentifier)
+        public static DatabaseEnvironmentRoot GetPosDatabaseEnvironments(string posProductIdentifier)
         {
             var dbFileCfg = new DatabaseFileConfiguration(posProductIdentifier);
             return dbFileCfg.GetDatabaseEnvironments();

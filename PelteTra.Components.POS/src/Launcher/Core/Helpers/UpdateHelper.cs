@@ -14,7 +14,7 @@ namespace Launcher.Core.Helpers
                 } 
                 else
                 {
-                    progressPercentage = ((double)progress / (double)maxProgress) * 100;
+                    progressPercentage = ((double)progress / maxProgress) * 100;
                 }
             }
 
