@@ -62,8 +62,8 @@ public sealed class PosConfigurationTests : IDisposable
             Assert.Equal(1, changes);
             var configuration = LanmemexQPosConfigurationService.GetPosConfiguration(product);
             Assert.Equal(2, configuration.AvailableDatabaseEnvironments.DatabaseEnvironments.Count);
-            Assert.Equal(kantine, configuration.SelectedAdminstration.DatabaseEnvironment.DatabaseConfiguration.Id);
-            Assert.True(configuration.SelectedAdminstration.DatabaseEnvironment.DatabaseConfiguration.Heeftmaster);
+            Assert.Equal(kantine, configuration.SelectedAdministration.DatabaseEnvironment.DatabaseConfiguration.Id);
+            Assert.True(configuration.SelectedAdministration.DatabaseEnvironment.DatabaseConfiguration.Heeftmaster);
         }
         finally
         {

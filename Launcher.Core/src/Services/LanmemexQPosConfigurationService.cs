@@ -36,7 +36,7 @@ public class LanmemexQPosConfigurationService : Contracts.IPosConfigurationServi
         var posConfiguration = new PosConfiguration()
         {
             AvailableDatabaseEnvironments = dbConfigs,
-            SelectedAdminstration = PosAdministrationHandler.GetAdministration(posProductIdentifier)
+            SelectedAdministration = PosAdministrationHandler.GetAdministration(posProductIdentifier)
         };
 
         return posConfiguration;

@@ -79,7 +79,7 @@ public class LauncherEnvironmentService : ILauncherEnvironmentService
 
     private LocalEnvironment LoadLastUsedOrFirstEnvironment(LocalEnvironment[] localEnvironments)
     {
-        var lastUsedId = _posConfigurationService.GetPosConfiguration().SelectedAdminstration.DatabaseEnvironment?.DatabaseConfiguration.Id;
+        var lastUsedId = _posConfigurationService.GetPosConfiguration().SelectedAdministration.DatabaseEnvironment?.DatabaseConfiguration.Id;
         var localEnvironment = localEnvironments.FirstOrDefault(e => e.Administration.Id == lastUsedId)
             ?? localEnvironments.FirstOrDefault()
             ?? throw new NoAdministrationsFoundException();

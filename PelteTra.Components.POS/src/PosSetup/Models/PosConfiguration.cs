@@ -4,6 +4,6 @@ namespace PelteTra.Components.POS.PosSetup.Models
     {
         public DatabaseEnvironmentRoot AvailableDatabaseEnvironments { get; set; } = new DatabaseEnvironmentRoot();
 
-        public Administration SelectedAdminstration { get; set; } = new Administration { };
+        public Administration SelectedAdministration { get; set; } = new Administration { };
     }
 }
