@@ -88,7 +88,7 @@ namespace Launcher.Core.Models
         {
             get
             {
-                return WorkplaceAvailablilityTypeConverter.Convert(this);
+                return WorkplaceAvailabilityTypeConverter.Convert(this);
             }
             set
             {

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace Launcher.Core.Models
 {
-    public static class WorkplaceAvailablilityTypeConverter
+    public static class WorkplaceAvailabilityTypeConverter
     {
         public static AvailabilityType Convert(ICustomerWorkplace workplace)
         {
