@@ -25,8 +25,8 @@ public class LauncherEnvironmentService : ILauncherEnvironmentService
     private readonly ILauncherSettingsService _settingsService;
     private LocalEnvironment[] _localEnvironments = Array.Empty<LocalEnvironment>();
 
-    public event OnCultureChangedEventHander? OnCultureChanged;
-    public event OnEnvironmentChangedEventHander? OnEnvironmentChanged;
+    public event OnCultureChangedEventHandler? OnCultureChanged;
+    public event OnEnvironmentChangedEventHandler? OnEnvironmentChanged;
 
     public LauncherEnvironmentService(
         IPosConfigurationService posConfigurationService,

@@ -39,7 +39,7 @@ namespace Launcher.ViewModels
 {
     public partial class LauncherViewModel : ObservableRecipient, IDisposable
     {
-        public event OnCultureChangedEventHander? OnCultureChangedEventHander;
+        public event OnCultureChangedEventHandler? OnCultureChangedEventHander;
         public event UpdateServiceStatePollingEventHandler? OnUpdateServiceStateUpdated;
         public event SelfUpdateStateEventHandler? OnSelfUpdateStateChanged;
 

@@ -18,10 +18,10 @@ namespace Launcher.Core.Contracts.Services
         Task<LocalEnvironment> LoadLastUsedOrFirstEnvironment(UpdateServiceClientService updateServiceClient);
         void ReloadEnvironment();
         void SetCurrentCulture(CultureInfo culture);
-        event OnCultureChangedEventHander OnCultureChanged;
-        event OnEnvironmentChangedEventHander OnEnvironmentChanged;
+        event OnCultureChangedEventHandler OnCultureChanged;
+        event OnEnvironmentChangedEventHandler OnEnvironmentChanged;
     }
 
-    public delegate void OnCultureChangedEventHander();
-    public delegate void OnEnvironmentChangedEventHander();
+    public delegate void OnCultureChangedEventHandler();
+    public delegate void OnEnvironmentChangedEventHandler();
 }
