@@ -22,12 +22,12 @@ namespace Launcher.Core.Contracts.Services
 
         //selected workplace
         ICustomerWorkplace SelectedWorkplace { get; }
-        void SelectWorkplace(ICustomerWorkplace branch);
+        void SelectWorkplace(ICustomerWorkplace workplace);
         void UnselectWorkplace();
         void SelectWorkplace();
         LauncherEnvironment GetSelectedLauncherEnvironment();
 
-        bool IsSearchPartBranchNumberEntry(string searchParrt);
-        int GetSearchPartBranchNumberEntry(string searchParrt);
+        bool IsSearchPartBranchNumberEntry(string searchPart);
+        int GetSearchPartBranchNumberEntry(string searchPart);
     }
 }
