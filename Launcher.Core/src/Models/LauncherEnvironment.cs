@@ -89,9 +89,8 @@ public class LauncherEnvironment : ILauncherEnvironment, IDisposable
         MasterSlaveConfiguration = GetMasterSlaveConfiguration(localEnvironment);
         HasSlaveConfigurationConflict = localEnvironment.HasSlaveConfigurationConflict;
         string currentOnlineAccessCode = localEnvironment.CloudEnvironment?.OnlineAccessCode ?? "";
-        var currentUserId = currentOnlineAccessCode;
         CurrentOnlineAccessCode = currentOnlineAccessCode;
-        CurrentPosUserId = currentUserId;
+        CurrentPosUserId = currentOnlineAccessCode;
 
         CurrentBranchNumber = localEnvironment.LocalWorkplaceDetails.PosNumber.Branch;
         CurrentWorkplaceNumber = localEnvironment.LocalWorkplaceDetails.PosNumber.Pos;
@@ -111,8 +110,7 @@ public class LauncherEnvironment : ILauncherEnvironment, IDisposable
 
     private static MasterOrSlaveConfigurationType GetMasterSlaveConfiguration(LocalEnvironment localEnvironment)
     {
-        var result = localEnvironment.PosType == PosType.MidetraSlave ? MasterOrSlaveConfigurationType.Slave : MasterOrSlaveConfigurationType.Master;
-        return result;
+        return localEnvironment.PosType == PosType.MidetraSlave ? MasterOrSlaveConfigurationType.Slave : MasterOrSlaveConfigurationType.Master;
     }
     public void Dispose()
     {

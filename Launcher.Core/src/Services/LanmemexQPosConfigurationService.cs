@@ -33,12 +33,10 @@ public class LanmemexQPosConfigurationService : Contracts.IPosConfigurationServi
     {
         var dbConfigs = new DatabaseFileConfiguration(posProductIdentifier).GetDatabaseEnvironments();
 
-        var posConfiguration = new PosConfiguration()
+        return new PosConfiguration()
         {
             AvailableDatabaseEnvironments = dbConfigs,
             SelectedAdministration = PosAdministrationHandler.GetAdministration(posProductIdentifier)
         };
-
-        return posConfiguration;
     }
 }

@@ -93,8 +93,7 @@ public abstract class SelectWorkplaceService : ISelectWorkplaceService
 
     private static bool TryParseBranchNumberFromSearchPart(string searchPart, out int branchNumberToSearch)
     {
-        var cleanedupSearchPart = searchPart;
-        return int.TryParse(cleanedupSearchPart.Substring(1, cleanedupSearchPart.Length - 1),
+        return int.TryParse(searchPart.Substring(1, searchPart.Length - 1),
             out branchNumberToSearch);
     }
 
