@@ -20,12 +20,10 @@ namespace Launcher.Core.Models
         {
             get
             {
-                var workplacesActivated = Workplaces.Where(w => w.IsActivated == false).Count();
-                var workplaceMobileActivated = Workplaces.Where(w => w.IsActivated == false && w.WorkplaceType.Contains("MOBIEL", StringComparison.OrdinalIgnoreCase)).Count();
+                var workplacesNotActivated = Workplaces.Where(w => w.IsActivated == false).Count();
+                var mobileWorkplacesNotActivated = Workplaces.Where(w => w.IsActivated == false && w.WorkplaceType.Contains("MOBIEL", StringComparison.OrdinalIgnoreCase)).Count();
 
-                var result = workplacesActivated - workplaceMobileActivated;
-
-                return result;
+                return workplacesNotActivated - mobileWorkplacesNotActivated;
             }
             set
             {
