@@ -21,7 +21,7 @@ namespace Launcher.Core.Models
             get
             {
                 var workplacesNotActivated = Workplaces.Where(w => w.IsActivated == false).Count();
-                var mobileWorkplacesNotActivated = Workplaces.Where(w => w.IsActivated == false && w.WorkplaceType.Contains("MOBIEL", StringComparison.OrdinalIgnoreCase)).Count();
+                var mobileWorkplacesNotActivated = Workplaces.Where(w => w.IsActivated == false && w.WorkplaceType.Contains(WorkplaceTypeConverter.WorkplaceTypeMobile, StringComparison.OrdinalIgnoreCase)).Count();
 
                 return workplacesNotActivated - mobileWorkplacesNotActivated;
             }

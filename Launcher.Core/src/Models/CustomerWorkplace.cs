@@ -44,7 +44,7 @@ namespace Launcher.Core.Models
             {
                 var isAvailable = IsActivated == false;
 
-                if (WorkplaceType.Contains("MOBIEL", StringComparison.OrdinalIgnoreCase))
+                if (WorkplaceType.Contains(WorkplaceTypeConverter.WorkplaceTypeMobile, StringComparison.OrdinalIgnoreCase))
                 {
                     isAvailable = false;
                 }

@@ -37,7 +37,7 @@ public static class DefaultLauncherSettings
     public const string PelteTraDealerShortcut2 = "PELTETRA";
     public const string UpdatesEnabled = "false";
     public const string LanmemexQSetupEnabled = "false";
-    private static readonly string[] ValidDealerShortcuts = new[] { "BOLT", "ALTATOR", "BOS", "EVERS", "DORLARO", "IXLENO", "QUASARO", "BELSAREL", "STN", "WEKA", "LANMEMEX", "PELTETRA" };
+    private static readonly string[] ValidDealerShortcuts = new[] { BoltDealerShortcut, AltatorDealerShortcut, BosDealerShortcut, EversDealerShortcut, DorlaroDealerShortcut, IxlenoDealerShortcut, QuasaroDealerShortcut, BelsaRelDealerShortcut, StnDealerShortcut, WekaDealerShortcut, PelteTraDealerShortcut1, PelteTraDealerShortcut2 };
     
     public static bool IsValidDealerShortcut(string shortcut)
     {
