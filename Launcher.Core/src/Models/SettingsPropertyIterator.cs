@@ -8,12 +8,12 @@ namespace Launcher.Core.Models
         {
             LauncherSettings launcherSettings = new LauncherSettings();
             var launcherProperties = typeof(LauncherSettings).GetProperties();
-            foreach (var settingsCollectionType in typeof(C).GetProperties())
+            foreach (var settingsProperty in typeof(C).GetProperties())
             {
-                if (settingsCollectionType.PropertyType == typeof(string))
+                if (settingsProperty.PropertyType == typeof(string))
                 {
-                    var propertyName = settingsCollectionType.Name;
-                    var propertyValue = (string)settingsCollectionType.GetValue(settingsCollectionObject);
+                    var propertyName = settingsProperty.Name;
+                    var propertyValue = (string)settingsProperty.GetValue(settingsCollectionObject);
                     if (propertyValue != null)
                     {
                         writer.Write(propertyName, propertyValue);

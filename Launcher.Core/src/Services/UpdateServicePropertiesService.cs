@@ -14,10 +14,10 @@ public class UpdateServicePropertiesService : Contracts.Services.IUpdateServiceP
 
     public UpdateServicePropertiesService(
         IMidetraInstallations midetraInstallations,
-        ISpecialFolderPath path)
+        ISpecialFolderPath specialFolderPath)
     {
         _midetraInstallations = midetraInstallations;
-        _specialFolderPath = path;
+        _specialFolderPath = specialFolderPath;
         this.lanmemexQStartInfo = GetDefaultLanmemexQProcessStartInfo();
     }
 

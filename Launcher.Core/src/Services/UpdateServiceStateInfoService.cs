@@ -245,13 +245,13 @@ public class UpdateServiceStateInfoService : IUpdateServiceStateInfoService
 
     private bool? CheckIfUpdateServiceIsAlive()
     {
-        bool? checkOperatingSystemReadiness = Task.Run(IsUpdateServiceAlive).Result;
-        if (checkOperatingSystemReadiness == false)
+        bool? updateServiceIsAlive = Task.Run(IsUpdateServiceAlive).Result;
+        if (updateServiceIsAlive == false)
         {
             throw new UpdateServiceIsDownException();
         }
 
-        return checkOperatingSystemReadiness;
+        return updateServiceIsAlive;
     }
 
     public UpdateServiceStateInfo StartUpdate()
