@@ -87,10 +87,10 @@ namespace TelnoRix.MSI
             {
                 case MsiInstallMessage.ActionData:
                     _progressState.DoActionDataProgress();
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.ActionStart:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.CommonData:
                     var textData = ParseCommonData(message);
@@ -113,13 +113,13 @@ namespace TelnoRix.MSI
                                 break;
                         }
                     }
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.FatalExit:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.Error:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.FilesInUse:
                     // Returning 0 tells Windows Installer that this handler did not process the
@@ -127,19 +127,19 @@ namespace TelnoRix.MSI
                     return 0;
 
                 case MsiInstallMessage.Info:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.Initialize:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.ResolveSource:
                     return 0;
 
                 case MsiInstallMessage.ShowDialog:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.Terminate:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.Progress:
                     // For progress messages only, the reply comes from the progress state instead
@@ -147,10 +147,10 @@ namespace TelnoRix.MSI
                     return _progressState.HandleMessage(message);
 
                 case MsiInstallMessage.User:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 case MsiInstallMessage.Warning:
-                    return (int)MsiProgessResult.IDOK;
+                    return (int)MsiProgressResult.IDOK;
 
                 default:
                     break;

@@ -77,7 +77,7 @@ namespace TelnoRix.MSI
     /// <summary>
     /// The answers of an external UI handler to a message (message box results).
     /// </summary>
-    internal enum MsiProgessResult
+    internal enum MsiProgressResult
     {
         IDOK = 1,
     }

@@ -118,7 +118,7 @@ namespace TelnoRix.MSI
     /// <summary>
     /// MSI advertisement options.
     /// </summary>
-    internal enum MsiAdvertismentOptions : uint
+    internal enum MsiAdvertisementOptions : uint
     {
         /// <summary>
         /// No options.

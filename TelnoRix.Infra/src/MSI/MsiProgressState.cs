@@ -59,7 +59,7 @@ namespace TelnoRix.MSI
                     Total += fields.GetValueOrDefault(2);
                     break;
             }
-            return (int)MsiProgessResult.IDOK;
+            return (int)MsiProgressResult.IDOK;
         }
 
         private void Move(int ticks)
