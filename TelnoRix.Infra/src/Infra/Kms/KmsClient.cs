@@ -41,7 +41,7 @@ class KmsClient
     {
         try
         {
-            using var graphQLClient = await GetGraphQLCLient();
+            using var graphQLClient = await GetGraphQLClient();
             logger.LogInformation("Send KMS request {requestname}", GetName<TResponse>());
 
             var response = await graphQLClient.SendQueryAsync<TResponse>(request, cancellationToken);
@@ -64,8 +64,7 @@ class KmsClient
     private static string GetName<TResponse>()
     {
         var rawName = typeof(TResponse).Name.Replace("Response", "");
-        var rawName2 = rawName.Replace("Type", "");
-        return rawName2;
+        return rawName.Replace("Type", "");
     }
 
     private async Task RefreshToken(GraphQLHttpClient graphQLClient)
@@ -87,7 +86,7 @@ class KmsClient
         return response.Errors.Any(e => e.Extensions?.Contains(new System.Collections.Generic.KeyValuePair<string, object>("code", "authorization")) ?? false);
     }
 
-    private async Task<GraphQLHttpClient> GetGraphQLCLient()
+    private async Task<GraphQLHttpClient> GetGraphQLClient()
     {
         var graphQLClient = new GraphQLHttpClient(kmsGraphQLUrl.ToString(), new SystemTextJsonSerializer());
         if (tokenCache != null)
