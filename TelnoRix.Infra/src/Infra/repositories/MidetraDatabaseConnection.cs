@@ -254,9 +254,9 @@ WHERE filiaal_nr=@branch AND werkplek_nr=@pos";
     }
 
     private bool TryGetPropertySettingString(string settingCode,
-        [MaybeNullWhen(false)] out string enabledAsSlaveSettingString)
+        [MaybeNullWhen(false)] out string settingString)
     {
-        return properties.TryGetValue(settingCode, out enabledAsSlaveSettingString);
+        return properties.TryGetValue(settingCode, out settingString);
     }
 
 
