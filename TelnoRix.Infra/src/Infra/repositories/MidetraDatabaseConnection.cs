@@ -62,14 +62,12 @@ class MidetraDatabaseConnection : IMidetraDatabaseConnection
                 {
                     if (await reader.ReadAsync())
                     {
-                        var License = new LicenseDetails
+                        return new LicenseDetails
                         {
                             LicenseNumber = reader.GetString(0),
                             CompanyName = reader.GetString(1),
                             Residence = reader.GetString(2)
                         };
-                        
-                        return License;
                     }
                 }
             }
@@ -117,7 +115,7 @@ class MidetraDatabaseConnection : IMidetraDatabaseConnection
                 {
                     if (!reader.IsDBNull(0))
                     {
-                        var workplaceDetails = new WorkplaceDetails
+                        return new WorkplaceDetails
                         {
                             PosNumber = new PosNumber {
                                 Branch = reader.GetInt32(0), 
@@ -126,8 +124,6 @@ class MidetraDatabaseConnection : IMidetraDatabaseConnection
                             WorkplaceName = reader.GetString(3),
                             WorkplaceTypeId = reader.GetString(4)
                         };
-
-                        return workplaceDetails;
                     }
                 }
                 
@@ -160,7 +156,7 @@ class MidetraDatabaseConnection : IMidetraDatabaseConnection
                 {
                     if (!reader.IsDBNull(0))
                     {
-                        var workplaceDetails = new WorkplaceDetails
+                        return new WorkplaceDetails
                         {
                             PosNumber = new PosNumber {
                                 Branch = reader.GetInt32(0), 
@@ -169,8 +165,6 @@ class MidetraDatabaseConnection : IMidetraDatabaseConnection
                             WorkplaceName = reader.GetString(3),
                             WorkplaceTypeId = reader.GetBoolean(4) ? "MOBIEL" : "STANDAARD"
                         };
-
-                        return workplaceDetails;
                     }
                 }
                 
