@@ -242,13 +242,13 @@ public abstract class GrpcMapper
         
         foreach (var availablePackageUpdate in packageUpdateAvailable.AvailablePackageUpdates)
         {
-            notification.SoftwareUpdateAvailable.AvailableUpdates.Add(MapAvailableSofwarePackageUpdate(availablePackageUpdate));
+            notification.SoftwareUpdateAvailable.AvailableUpdates.Add(MapAvailableSoftwarePackageUpdate(availablePackageUpdate));
         }
 
         return notification;
     }
 
-    private static AvailableSoftwarePackageUpdate MapAvailableSofwarePackageUpdate(PackageUpdateInfo package)
+    private static AvailableSoftwarePackageUpdate MapAvailableSoftwarePackageUpdate(PackageUpdateInfo package)
     {
         return new AvailableSoftwarePackageUpdate()
                {
