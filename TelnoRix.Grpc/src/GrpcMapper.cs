@@ -236,7 +236,7 @@ public abstract class GrpcMapper
                                                              DatabaseUuid =
                                                                  ByteString.CopyFrom(packageUpdateAvailable
                                                                                          .AdministrationId.ToByteArray()),
-                                                             EnvironmentId = (long)packageUpdateAvailable.EnvironmentId
+                                                             EnvironmentId = packageUpdateAvailable.EnvironmentId
                                                          }
                            };
         
