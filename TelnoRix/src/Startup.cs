@@ -214,7 +214,7 @@ public class Startup
         }
     }
 
-    private static void LogUpdateServiceAvailabilityResult(IApplicationBuilder app, TelnoRixAvailablitityResult updateServiceUpdateInfo)
+    private static void LogUpdateServiceAvailabilityResult(IApplicationBuilder app, TelnoRixAvailabilityResult updateServiceUpdateInfo)
     {
         // An Error availability is logged at error level; every other value is logged as
         // information.
@@ -228,7 +228,7 @@ public class Startup
         }
     }
 
-    private static async Task<TelnoRixAvailablitityResult> CheckForAvailableUpdateServiceUpdates(IApplicationBuilder app)
+    private static async Task<TelnoRixAvailabilityResult> CheckForAvailableUpdateServiceUpdates(IApplicationBuilder app)
     {
         var telnoRixPackageInfo = app.ApplicationServices.GetRequiredService<ITelnoRixPackageInformation>();
         var packageInfo = await telnoRixPackageInfo.GetUpdateAvailabilityResult();

@@ -8,6 +8,6 @@ namespace TelnoRix.PackageInfoService
     VersionNumber Version { get; }
     string VersionResolveResult { get; }
 
-    Task<TelnoRixAvailablitityResult> GetUpdateAvailabilityResult();
+    Task<TelnoRixAvailabilityResult> GetUpdateAvailabilityResult();
   }
 }

@@ -50,7 +50,7 @@ namespace TelnoRix.PackageInfoService
     public TelnoRix.Core.model.VersionNumber Version { get; }
     public string VersionResolveResult { get; }
 
-    public async Task<TelnoRixAvailablitityResult> GetUpdateAvailabilityResult()
+    public async Task<TelnoRixAvailabilityResult> GetUpdateAvailabilityResult()
     {
       var resultMessage = string.Empty;
       var status = global::Windows.ApplicationModel.PackageUpdateAvailability.Error;
@@ -113,7 +113,7 @@ namespace TelnoRix.PackageInfoService
         resultMessage = "Package info missing, could not start looking for updates";
       }
 
-      var result1 = new TelnoRixAvailablitityResult(resultMessage, status);
+      var result1 = new TelnoRixAvailabilityResult(resultMessage, status);
       return result1;
     }
   }

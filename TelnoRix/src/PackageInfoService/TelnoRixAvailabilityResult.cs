@@ -5,9 +5,9 @@
 using Windows.ApplicationModel;
 namespace TelnoRix.PackageInfoService;
 
-public class TelnoRixAvailablitityResult
+public class TelnoRixAvailabilityResult
 {
-    public TelnoRixAvailablitityResult(string result, PackageUpdateAvailability availability)
+    public TelnoRixAvailabilityResult(string result, PackageUpdateAvailability availability)
     {
         Result = result;
         Availability = availability;
