@@ -178,8 +178,7 @@ public class Startup
     private static ILogger<LocalEnvironmentService> GetLogger(IApplicationBuilder app)
     {
         // Log entries from Startup use LocalEnvironmentService's category name.
-        var logger = app.ApplicationServices.GetRequiredService<ILogger<LocalEnvironmentService>>();
-        return logger;
+        return app.ApplicationServices.GetRequiredService<ILogger<LocalEnvironmentService>>();
     }
 
     private static async Task OnApplicationStarted(IApplicationBuilder app)
@@ -231,8 +230,7 @@ public class Startup
     private static async Task<TelnoRixAvailabilityResult> CheckForAvailableUpdateServiceUpdates(IApplicationBuilder app)
     {
         var telnoRixPackageInfo = app.ApplicationServices.GetRequiredService<ITelnoRixPackageInformation>();
-        var packageInfo = await telnoRixPackageInfo.GetUpdateAvailabilityResult();
-        return packageInfo;
+        return await telnoRixPackageInfo.GetUpdateAvailabilityResult();
     }
 
     private static void ScheduleUpdateCheckJob(IServiceProvider applicationServices)
@@ -255,8 +253,7 @@ public class Startup
         var minutes = configuration.GetUpdateCheckIntervalMinutes();
         var seconds = configuration.GetUpdateCheckIntervalSeconds();
         // The parts are summed, so Hours 1 with the default Minutes 60 gives two hours.
-        var checkInterval = Duration.FromHours(hours) + Duration.FromMinutes(minutes) + Duration.FromSeconds(seconds);
-        return checkInterval;
+        return Duration.FromHours(hours) + Duration.FromMinutes(minutes) + Duration.FromSeconds(seconds);
     }
 
     private static void SaveListenerPort(IFeatureCollection features)

@@ -113,8 +113,7 @@ namespace TelnoRix.PackageInfoService
         resultMessage = "Package info missing, could not start looking for updates";
       }
 
-      var result1 = new TelnoRixAvailabilityResult(resultMessage, status);
-      return result1;
+      return new TelnoRixAvailabilityResult(resultMessage, status);
     }
   }
 }
