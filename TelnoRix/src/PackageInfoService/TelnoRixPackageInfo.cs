@@ -24,7 +24,7 @@ namespace TelnoRix.PackageInfoService
       return currentVersion;
     }
 
-    internal static VersionNumber GetUpdateServiceAssembyVersion()
+    internal static VersionNumber GetUpdateServiceAssemblyVersion()
     {
       var currentVersion = new VersionNumber();
 
@@ -43,12 +43,12 @@ namespace TelnoRix.PackageInfoService
 
       if (!packageVersion.IsEmpty)
       {
-        var text = $"{packageVersion.Major}.{packageVersion.Minor}.{packageVersion.Build}";
-        return "Package version " + text;
+        var packageVersionText = $"{packageVersion.Major}.{packageVersion.Minor}.{packageVersion.Build}";
+        return "Package version " + packageVersionText;
       }
-      var assemblyVersion = GetUpdateServiceAssembyVersion();
-      var text1 = $"{assemblyVersion.Major}.{assemblyVersion.Minor}.{assemblyVersion.Build}";
-      return "Assembly version " + text1;
+      var assemblyVersion = GetUpdateServiceAssemblyVersion();
+      var assemblyVersionText = $"{assemblyVersion.Major}.{assemblyVersion.Minor}.{assemblyVersion.Build}";
+      return "Assembly version " + assemblyVersionText;
     }
 
     private static global::Windows.ApplicationModel.Package? TryFindUpdateServicePackage()
