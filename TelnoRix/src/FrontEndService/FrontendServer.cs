@@ -84,9 +84,9 @@ namespace TelnoRix.FrontEndService
       var domainEnvironments = await environments.GetEnvironmentsAsync();
       var response = new EnvironmentsResponse();
 
-      foreach (var domainEvironment in domainEnvironments)
+      foreach (var domainEnvironment in domainEnvironments)
       {
-        var grpcEnvironment = GrpcMapper.MapEnvironment(domainEvironment);
+        var grpcEnvironment = GrpcMapper.MapEnvironment(domainEnvironment);
         response.Environments.Add(grpcEnvironment);
       }
 
