@@ -65,9 +65,9 @@ public static class Program
     private static void HandleAdminRightsException()
     {
         var updateServiceState = GetTelnoRixState();
-        var updateFrontendPackageInfo = TelnoRixPackageInfo.GetUpdateServicePackageVersionText();
+        var updateServiceVersion = TelnoRixPackageInfo.GetUpdateServicePackageVersionText();
         Log.Information($"Updateservice is {updateServiceState}");
-        Log.Information($"Version: {updateFrontendPackageInfo}");
+        Log.Information($"Version: {updateServiceVersion}");
         if (!Console.IsInputRedirected)
         {
             Console.WriteLine("Press any key to exit...");
