@@ -40,7 +40,7 @@ public static class ConfigurationExtensions
         return configuration.GetValue("Updates:CheckIntervalSeconds", 0);
     }
 
-    public static string GetSeriLogSettings(this IConfiguration configuration)
+    public static string GetSerilogSettings(this IConfiguration configuration)
     {
         var loglevel = configuration["Serilog:MinimumLevel:Default"];
         if (string.IsNullOrWhiteSpace(loglevel))
