@@ -95,11 +95,11 @@ public class DefaultActivationHandler : ActivationHandler<LaunchActivatedEventAr
         }
         else
         {
-            LoadLauncherEnvirionmentFromDatabase();
+            LoadLauncherEnvironmentFromDatabase();
         }
     }
 
-    private void LoadLauncherEnvirionmentFromDatabase()
+    private void LoadLauncherEnvironmentFromDatabase()
     {
         // Wait blocks the worker thread until loading ends; a failure surfaces as an
         // AggregateException.
@@ -115,7 +115,7 @@ public class DefaultActivationHandler : ActivationHandler<LaunchActivatedEventAr
         }
         catch
         {
-            LoadLauncherEnvirionmentFromDatabase();
+            LoadLauncherEnvironmentFromDatabase();
         }
     }
 

@@ -28,7 +28,7 @@ internal static class LauncherPackageInfoHelper
         return version;
     }
 
-    internal static TelnoRix.Core.model.VersionNumber GetLauncherAppAssembyVersion()
+    internal static TelnoRix.Core.model.VersionNumber GetLauncherAppAssemblyVersion()
     {
         TelnoRix.Core.model.VersionNumber version = new TelnoRix.Core.model.VersionNumber();
 
@@ -56,7 +56,7 @@ internal static class LauncherPackageInfoHelper
         }
         else
         {
-            version = GetLauncherAppAssembyVersion();
+            version = GetLauncherAppAssemblyVersion();
             verText = $"{version.Major}.{version.Minor}.{version.Build}";
             return $"Assembly version {verText}";
         }

@@ -997,7 +997,7 @@ namespace Launcher.ViewModels
             checkLauncherAppUpdatesWorker.RunWorkerAsync();
         }
 
-        internal void ResetSelfUpdateAvailablilityResult()
+        internal void ResetSelfUpdateAvailabilityResult()
         {
             UpdateAvailable = false;
             CheckingForUpdatesIsIdle = true;

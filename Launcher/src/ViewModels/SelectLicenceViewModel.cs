@@ -23,14 +23,14 @@ public class SelectLicenceViewModel : ObservableRecipient, INotifyPropertyChange
     {
         service = selectWorkplaceService;
         backGroundBrush = backgroundImageBrushProviderService.GetBackgroundImageBrush();
-        ResetCustomerLisences();
+        ResetCustomerLicences();
     }
 
     public ImageBrush BackGroundImage => backGroundBrush;
 
     public ObservableCollection<ICustomerLicence> CustomerLicences { get => customerLicences; set => SetProperty(ref customerLicences, value); }
 
-    private void ResetCustomerLisences()
+    private void ResetCustomerLicences()
     {
         customerLicences.Clear();
         foreach (var item in service.CustomerLicences)
@@ -83,7 +83,7 @@ public class SelectLicenceViewModel : ObservableRecipient, INotifyPropertyChange
 
     public void ResetSearch()
     {
-        ResetCustomerLisences();
+        ResetCustomerLicences();
     }
 
     public void SelectLicence(ICustomerLicence licence)

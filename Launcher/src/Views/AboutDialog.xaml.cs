@@ -49,7 +49,7 @@ namespace Launcher.Views
 
             ViewModel.OnUpdateServiceStateUpdated += LauncherViewModel_OnUpdateServiceStateUpdated;
 
-            launcherViewModel.ResetSelfUpdateAvailablilityResult();
+            launcherViewModel.ResetSelfUpdateAvailabilityResult();
 
             launcherViewModel.StartReadLauncherPackageInfo();
         }

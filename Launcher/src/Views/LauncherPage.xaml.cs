@@ -118,7 +118,7 @@ public sealed partial class LauncherPage : Page, IDisposable
             Content = new AboutDialog(ViewModel)
         };
 
-        ViewModel.ResetSelfUpdateAvailablilityResult();
+        ViewModel.ResetSelfUpdateAvailabilityResult();
 
         await dialog.ShowAsync();
     }
