@@ -179,7 +179,7 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
         if (frontendClient != null)
         {
             var call = frontendClient.GetNotifications(new Google.Protobuf.WellKnownTypes.Empty());
-            bool succesfullSoftwarePackageInstallation = false;
+            bool successfulSoftwarePackageInstallation = false;
             try
             {
                 while (await call.ResponseStream.MoveNext(cancellationTokenSource.Token).ConfigureAwait(true))
@@ -192,10 +192,10 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
                         {
                             case Notification.NotifyOneofCase.Message:
                             case Notification.NotifyOneofCase.Progress:
-                                RecieveUpdateServiceNotificationMessage(msg);
+                                ReceiveUpdateServiceNotificationMessage(msg);
                                 break;
                             case Notification.NotifyOneofCase.Result:
-                                RecieveUpdateServiceNotificationResult(cancellationTokenSource, msg);
+                                ReceiveUpdateServiceNotificationResult(cancellationTokenSource, msg);
                                 break;
                         }
                     }
@@ -210,10 +210,10 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
             {
                 if (e.Status.StatusCode == StatusCode.Cancelled || e.Status.StatusCode == StatusCode.OK)
                 {
-                    succesfullSoftwarePackageInstallation = updateResult?.Success ?? false;
+                    successfulSoftwarePackageInstallation = updateResult?.Success ?? false;
                 }
             };
-            if (!succesfullSoftwarePackageInstallation)
+            if (!successfulSoftwarePackageInstallation)
             {
                 logger.LogError("Error in softwarepackage installation: '{message}' ",
                 GetInstallUpdateSoftwarePackageResultMessage());
@@ -236,7 +236,7 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
     {
         return updateResult?.Instruction ?? "";
     }
-    private void RecieveUpdateServiceNotificationMessage(Notification msg)
+    private void ReceiveUpdateServiceNotificationMessage(Notification msg)
     {
         Source.Add(new NotificationItem { Message = msg.Message?.Message ?? "" });
         var title = msg.Message?.Message ?? "";
@@ -256,7 +256,7 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
         }
     }
 
-    private void RecieveUpdateServiceNotificationResult(CancellationTokenSource cancellationTokenSource, Notification msg)
+    private void ReceiveUpdateServiceNotificationResult(CancellationTokenSource cancellationTokenSource, Notification msg)
     {
         if (msg.Result != null)
         {

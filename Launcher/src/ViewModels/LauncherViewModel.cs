@@ -58,7 +58,7 @@ namespace Launcher.ViewModels
         private readonly ImageBrush backGroundBrush;
         private readonly IUpdateProgressService updateProgressService;
         private readonly IUpdateServiceStateInfoService updateServiceStateInfoService;
-        private bool recievingNotifications;
+        private bool receivingNotifications;
         private readonly DispatcherQueue _dispatcherQueue = DispatcherQueue.GetForCurrentThread();
 
         public LauncherViewModel(INavigationService navigationService,
@@ -119,12 +119,12 @@ namespace Launcher.ViewModels
             ShowDoingSelfUpdateIsIdle();
 
             eventsAttached = true;
-            StartRecievingUpdateServiceNotifications();
+            StartReceivingUpdateServiceNotifications();
         }
 
-        private void StartRecievingUpdateServiceNotifications()
+        private void StartReceivingUpdateServiceNotifications()
         {
-            if (!recievingNotifications)
+            if (!receivingNotifications)
                 ReceiveUpdateServiceNotifications(cancelReceiver);
         }
 
@@ -212,21 +212,21 @@ namespace Launcher.ViewModels
             {
                 //stop poller, no need to retry
                 updateServiceStatePollerService.Stop();
-                DoCheckRecievingUpdateServiceNotifications(serviceState);
+                DoCheckReceivingUpdateServiceNotifications(serviceState);
             }
         }
 
-        private void DoCheckRecievingUpdateServiceNotifications(UpdateServiceStateInfo serviceState)
+        private void DoCheckReceivingUpdateServiceNotifications(UpdateServiceStateInfo serviceState)
         {
-            if (serviceState.IsConnected && !recievingNotifications)
+            if (serviceState.IsConnected && !receivingNotifications)
             {
-                StartRecievingUpdateServiceNotifications();
+                StartReceivingUpdateServiceNotifications();
             }
             else
             {
 
                 logger.LogInformation("Did not start recieving notifications from updateservice updateserviceconnected={connected}, recievingNotifications = {recieving} ",
-                    serviceState.IsConnected, recievingNotifications);
+                    serviceState.IsConnected, receivingNotifications);
             }
         }
 
@@ -240,7 +240,7 @@ namespace Launcher.ViewModels
         private void DoRefreshUpdateServiceStateInfo(UpdateServiceStateInfo updateServiceInfo)
         {
             RefreshUpdateServiceStateInfoProperties(updateServiceInfo);
-            DoCheckRecievingUpdateServiceNotifications(updateServiceInfo);
+            DoCheckReceivingUpdateServiceNotifications(updateServiceInfo);
             RefreshLicenceDescriptionProperties();
             RefreshUI();
         }
@@ -673,14 +673,14 @@ namespace Launcher.ViewModels
         {
             if (updateServiceClient != null)
             {
-                recievingNotifications = true;
-                LogstartRecieving();
+                receivingNotifications = true;
+                LogStartReceiving();
                 using var notificationStream = updateServiceClient.GetNotifications(new Empty());
                 try
                 {
                     while (await notificationStream.ResponseStream.MoveNext(cancellationTokenSource.Token).ConfigureAwait(true))
                     {
-                        RecieveNotification(notificationStream);
+                        ReceiveNotification(notificationStream);
                     }
                 }
                 catch (RpcException e)
@@ -696,12 +696,12 @@ namespace Launcher.ViewModels
                 }
                 finally
                 {
-                    recievingNotifications = false;
+                    receivingNotifications = false;
                 }
             }
         }
 
-        private void LogstartRecieving()
+        private void LogStartReceiving()
         {
             try
             {
@@ -714,7 +714,7 @@ namespace Launcher.ViewModels
             }
         }
 
-        private void RecieveNotification(AsyncServerStreamingCall<Notification> notificationStream)
+        private void ReceiveNotification(AsyncServerStreamingCall<Notification> notificationStream)
         {
             try
             {
