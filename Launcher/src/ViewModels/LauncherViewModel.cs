@@ -39,7 +39,7 @@ namespace Launcher.ViewModels
 {
     public partial class LauncherViewModel : ObservableRecipient, IDisposable
     {
-        public event OnCultureChangedEventHandler? OnCultureChangedEventHander;
+        public event OnCultureChangedEventHandler? OnCultureChanged;
         public event UpdateServiceStatePollingEventHandler? OnUpdateServiceStateUpdated;
         public event SelfUpdateStateEventHandler? OnSelfUpdateStateChanged;
 
@@ -565,9 +565,9 @@ namespace Launcher.ViewModels
 
         private void InvokeLauncherCultureChanged()
         {
-            if (OnCultureChangedEventHander != null)
+            if (OnCultureChanged != null)
             {
-                OnCultureChangedEventHander.Invoke();
+                OnCultureChanged.Invoke();
             }
         }
 

@@ -44,7 +44,7 @@ public sealed partial class LauncherPage : Page, IDisposable
 
         confirmStartUpdateDialogContent = new ConfirmStartUpdateDialog(ViewModel, PageResourceLoader);
         PosAdministrationHandler.Instance.OnPosAdministrationExceptionEvent += Instance_OnPosAdministrationExceptionEvent;
-        ViewModel.OnCultureChangedEventHander += ViewModel_OnCultureChangedEventHander;
+        ViewModel.OnCultureChanged += ViewModel_OnCultureChanged;
         BringIntoViewRequested += LauncherPage_BringIntoViewRequested;
 
         eventsAttached = true;
@@ -210,7 +210,7 @@ public sealed partial class LauncherPage : Page, IDisposable
         ContentDialogResult result = await dialog.ShowAsync();
     }
 
-    private void ViewModel_OnCultureChangedEventHander()
+    private void ViewModel_OnCultureChanged()
     {
         // Show the texts in the new culture
         Bindings.Update();
