@@ -16,7 +16,7 @@ public sealed partial class LanmemexQUpdatePage : System.IDisposable
 {
     readonly System.Collections.ObjectModel.ObservableCollection<Folder> breadCrumbs;
     public ResourceLoader PageResourceLoader;
-    ContentDialog clickConfirmContentDialog;
+    ContentDialog errorContentDialog;
 
     public LanmemexQUpdateViewModel ViewModel { get; }
 
@@ -41,7 +41,7 @@ public sealed partial class LanmemexQUpdatePage : System.IDisposable
         StatusBarButtonShadow.Receivers.Add(StatusBarShadowGrid);
         StatusBarShadowRectangle.Translation += new System.Numerics.Vector3(0, 0, 32);
 
-        PosAdministrationHandler.Instance.OnInstallSoftwareUpdateExceptionEvent += Instance_OnInstallSoftwareUpdateUpdateExceptionEvent;
+        PosAdministrationHandler.Instance.OnInstallSoftwareUpdateExceptionEvent += Instance_OnInstallSoftwareUpdateExceptionEvent;
 
         GotFocus += LanmemexQUpdatePage_GotFocus;
 
@@ -53,13 +53,13 @@ public sealed partial class LanmemexQUpdatePage : System.IDisposable
     }
 
     // Event handler for Exceptions in PosAdministrationExceptionEvent
-    private async void Instance_OnInstallSoftwareUpdateUpdateExceptionEvent(Exception exception)
+    private async void Instance_OnInstallSoftwareUpdateExceptionEvent(Exception exception)
     {
         try
         {
-            if (clickConfirmContentDialog == null)
+            if (errorContentDialog == null)
             {
-                clickConfirmContentDialog = new ContentDialog()
+                errorContentDialog = new ContentDialog()
                 {
                     XamlRoot = XamlRoot,
                     Style = App.Current.Resources["DefaultContentDialogStyle"] as Microsoft.UI.Xaml.Style,
@@ -73,10 +73,10 @@ public sealed partial class LanmemexQUpdatePage : System.IDisposable
             }
             else
             {
-                clickConfirmContentDialog.Content = new ErrorDialog(ViewModel, exception, PageResourceLoader);
+                errorContentDialog.Content = new ErrorDialog(ViewModel, exception, PageResourceLoader);
             }
 
-            await clickConfirmContentDialog.ShowAsync();
+            await errorContentDialog.ShowAsync();
 
         }
         catch (Exception ex)
@@ -116,6 +116,6 @@ public sealed partial class LanmemexQUpdatePage : System.IDisposable
 
     public void Dispose()
     {
-        PosAdministrationHandler.Instance.OnInstallSoftwareUpdateExceptionEvent -= Instance_OnInstallSoftwareUpdateUpdateExceptionEvent;
+        PosAdministrationHandler.Instance.OnInstallSoftwareUpdateExceptionEvent -= Instance_OnInstallSoftwareUpdateExceptionEvent;
     }
 }
