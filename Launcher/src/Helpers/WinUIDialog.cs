@@ -93,7 +93,7 @@ public class WinUIDialog
         var messageLine2 = string.IsNullOrEmpty(resourceIdLine2) ? "" : _resourceLoader.GetString(resourceIdLine2);
         var messageLine3 = string.IsNullOrEmpty(resourceIdLine3) ? "" : _resourceLoader.GetString(resourceIdLine3);
         var dialogTitle = _resourceLoader.GetString(resourceIdTitle);
-        var errorDialog = new ContentDialog
+        var alertDialog = new ContentDialog
         {
             XamlRoot = _xamlRoot,
             Style = Application.Current.Resources["DefaultContentDialogStyle"] as Style,
@@ -105,6 +105,6 @@ public class WinUIDialog
             Content = new AlertDialog(messageLine1, messageLine2, messageLine3)
         };
 
-        await errorDialog.ShowAsync();
+        await alertDialog.ShowAsync();
     }
 }

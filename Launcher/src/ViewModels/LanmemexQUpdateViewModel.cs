@@ -164,8 +164,8 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
         var version = updateResult?.UpdatedToVersion;
         if (version != null)
         {
-            var version2 = new Version(version.Major, version.Minor, version.Build);
-            var startPosCommand = new StartPosCommand(midetraInstallations, launcherEnvironmentService, updateServiceProperties, version2) as AppLaunchCommand;
+            var posVersion = new Version(version.Major, version.Minor, version.Build);
+            var startPosCommand = new StartPosCommand(midetraInstallations, launcherEnvironmentService, updateServiceProperties, posVersion) as AppLaunchCommand;
             startPosCommand?.Execute(null);
         } else {
             var startPosCommand = new StartPosCommand(midetraInstallations, launcherEnvironmentService, updateServiceProperties) as AppLaunchCommand;

@@ -48,7 +48,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
         {
             if (SetProperty(ref selectedEnvironment, value))
             {
-                SwitchEnvironmentAsync();
+                SwitchEnvironment();
             }
         }
     }
@@ -221,7 +221,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
             }
         }
     }
-    private void SwitchEnvironmentAsync()
+    private void SwitchEnvironment()
     {
         CheckUpdates.NotifyCanExecuteChanged();
         StartMidetra.NotifyCanExecuteChanged();

@@ -40,9 +40,9 @@ public class SelectWorkplaceViewModel : ObservableRecipient, INotifyPropertyChan
     {
         get
         {
-            string branchlabel = $"{branchLabel} {service.SelectedBranch?.BranchNumber} {service.SelectedBranch?.BranchName ?? ""}";
+            string description = $"{branchLabel} {service.SelectedBranch?.BranchNumber} {service.SelectedBranch?.BranchName ?? ""}";
             string replace = $"{branchLabel} {service.SelectedBranch?.BranchNumber} {branchLabel}";
-            return branchlabel.Replace(replace, $"{branchLabel} {service.SelectedBranch?.BranchNumber}", StringComparison.OrdinalIgnoreCase);
+            return description.Replace(replace, $"{branchLabel} {service.SelectedBranch?.BranchNumber}", StringComparison.OrdinalIgnoreCase);
         }
     }
     public string SelectedBranchName => service.SelectedBranch?.BranchName ?? "";
@@ -109,9 +109,9 @@ public class SelectWorkplaceViewModel : ObservableRecipient, INotifyPropertyChan
         ResetCustomerWorkplaces();
     }
 
-    internal void SelectWorkplace(ICustomerWorkplace branch)
+    internal void SelectWorkplace(ICustomerWorkplace workplace)
     {
-        service.SelectWorkplace(branch);
+        service.SelectWorkplace(workplace);
     }
 
     internal void UnselectWorkplace()
