@@ -44,8 +44,7 @@ public class LauncherInformationService : TelnoRix.Core.Self.ISelfInformation
         {
             var programdata = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             // Gives the same folder as LauncherConfigurationHandler.GetLauncherProgramDataFolder.
-            var mplusdata = Path.Combine(programdata, "LanmemexLauncher");
-            return mplusdata;
+            return Path.Combine(programdata, "LanmemexLauncher");
         }
     }
 }

@@ -424,7 +424,7 @@ namespace Launcher.Controls
                     Content = new AlertCloseLanmemexQDialog()
                 };
 
-            var result = await contentDialog.ShowAsync();
+            await contentDialog.ShowAsync();
             RunningProcessHelper.SwitchToLanmemexQIfRunning();
         }
 
@@ -454,7 +454,7 @@ namespace Launcher.Controls
                     Content = new ErrorDialog(line1, line2, exception, resourceLoader)
                 };
 
-            var result = await contentDialog.ShowAsync();
+            await contentDialog.ShowAsync();
         }
 
         public ObservableCollection<IAdministration> AdministrationList

@@ -201,8 +201,7 @@ public class LanmemexQUpdateViewModel : WebViewNavigationViewModel, INotifyPrope
                     }
                     catch (Exception e)
                     {
-                        string message = e.Message;
-                        logger.LogError("Error processing recieved UpdateService notification {message}", message);
+                        logger.LogError("Error processing recieved UpdateService notification {message}", e.Message);
                     }
                 }
             }

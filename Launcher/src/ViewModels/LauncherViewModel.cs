@@ -99,7 +99,7 @@ namespace Launcher.ViewModels
             PosAdministrationHandler.Instance.OnPosAdministrationVersionUpdated += Instance_OnPosAdministrationVersionUpdated;
             launcherEnvironmentService.OnCultureChanged += LauncherEnvironmentService_OnCultureChanged;
             launcherEnvironmentService.OnEnvironmentChanged += LauncherEnvironmentService_OnEnvironmentChanged;
-            this.updateProgressService.OnUpdateFinishedEvent += UpdateProgressService_OnUpdateFinishedEvent; ;
+            this.updateProgressService.OnUpdateFinishedEvent += UpdateProgressService_OnUpdateFinishedEvent;
             this.updateServiceStatePollerService.OnUpdateServiceStatePollingEnd += UpdateServiceStatePollerService_OnUpdateServiceStatePollingEnd;
             RefreshUpdateServiceState();
 
@@ -725,8 +725,7 @@ namespace Launcher.ViewModels
             }
             catch (Exception any)
             {
-                string message = any.Message;
-                logger.LogError("Error processing recieved UpdateService notification {message}", message);
+                logger.LogError("Error processing recieved UpdateService notification {message}", any.Message);
             }
         }
 
@@ -863,7 +862,7 @@ namespace Launcher.ViewModels
             }
             catch (Exception ex)
             {
-                logger.LogError("Launcher selfupdate failed {error}", ex.Message.ToString());
+                logger.LogError("Launcher selfupdate failed {error}", ex.Message);
                 SelfUpdateStateText = "LauncherUpdateFailed".GetLocalized();
             }
             finally

@@ -173,8 +173,7 @@ public class NotificationViewModel : ObservableRecipient, IDisposable
 
     private string GetUserDatFilename()
     {
-        string filename = _fileSystem.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "LanmemexQ", "database.dat");
-        return filename;
+        return _fileSystem.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "LanmemexQ", "database.dat");
     }
 
     private async Task StartUpdate()

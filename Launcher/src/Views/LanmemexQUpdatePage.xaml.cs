@@ -81,8 +81,7 @@ public sealed partial class LanmemexQUpdatePage : System.IDisposable
         }
         catch (Exception ex)
         {
-            string message = ex.Message;
-            App.Container.Resolve<ILogger<LanmemexQUpdatePage>>().LogError(exception, "Update error not shown: {message}", message);
+            App.Container.Resolve<ILogger<LanmemexQUpdatePage>>().LogError(exception, "Update error not shown: {message}", ex.Message);
         }
 
         ViewModel.GetSelectedLauncherEnvironmentCommand().Execute(null);

@@ -125,8 +125,6 @@ public sealed partial class LauncherPage : Page, IDisposable
 
     public async Task<ContentDialogResult> ShowExitLauncherDialog()
     {
-        var result = new ContentDialogResult();
-
         var contentDialog = new ContentDialog
         {
             XamlRoot = this.XamlRoot,
@@ -139,15 +137,11 @@ public sealed partial class LauncherPage : Page, IDisposable
             Content = new ConfirmAbortLauncherDialog()
         };
 
-        result = await contentDialog.ShowAsync();
-
-        return result;
+        return await contentDialog.ShowAsync();
     }
 
     public async Task<ContentDialogResult> ShowStartUpdateDialog()
     {
-        var result = new ContentDialogResult();
-
         var contentDialog = new ContentDialog
         {
             XamlRoot = this.XamlRoot,
@@ -160,9 +154,7 @@ public sealed partial class LauncherPage : Page, IDisposable
             Content = new ConfirmStartUpdateDialog(ViewModel, PageResourceLoader)
         };
 
-        result = await contentDialog.ShowAsync();
-
-        return result;
+        return await contentDialog.ShowAsync();
     }
 
     private async void LanmemexLogoImageTapped(object sender, Microsoft.UI.Xaml.Input.TappedRoutedEventArgs e)
@@ -207,7 +199,7 @@ public sealed partial class LauncherPage : Page, IDisposable
             Content = new ErrorDialog(ViewModel, exception, PageResourceLoader)
         };
 
-        ContentDialogResult result = await dialog.ShowAsync();
+        await dialog.ShowAsync();
     }
 
     private void ViewModel_OnCultureChanged()

@@ -31,11 +31,10 @@ public partial class SelectLicencePage : WorkplaceSelectionPage
         ViewModel = App.Container.Resolve<SelectLicenceViewModel>();
         this.InitializeComponent();
 
-        var page = PageResourceLoader.GetString("ChooseLicence");
         breadCrumbs = new ObservableCollection<Folder>
         {
             new Folder { Name = "" },
-            new Folder { Name = page },
+            new Folder { Name = PageResourceLoader.GetString("ChooseLicence") },
         };
         BreadcrumbBar2.ItemsSource = new ObservableCollection<Folder> { breadCrumbs[0], breadCrumbs[1] };
         BreadcrumbBar2.ItemClicked += BreadcrumbBar_ItemClicked;

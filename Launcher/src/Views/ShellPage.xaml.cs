@@ -45,7 +45,6 @@ public sealed partial class ShellPage : Page {
 
     private static void OnKeyboardAcceleratorInvoked(KeyboardAccelerator sender, KeyboardAcceleratorInvokedEventArgs args) {
         var navigationService = App.Container.Resolve<INavigationService>();
-        var result = navigationService.GoBack();
-        args.Handled = result;
+        args.Handled = navigationService.GoBack();
     }
 }

@@ -33,8 +33,7 @@ public partial class WorkplaceSelectionPage : Page
         dialog.CloseButtonText = PageResourceLoader.GetString("Back");
         dialog.DefaultButton = ContentDialogButton.Primary;
         dialog.Content = new ConfirmAbortWorkplaceSelectionDialog();
-        var result = await dialog.ShowAsync();
-        return result;
+        return await dialog.ShowAsync();
     }
     public static void NavigateToMain()
     {
@@ -52,7 +51,6 @@ public partial class WorkplaceSelectionPage : Page
         dialog.CloseButtonText = PageResourceLoader.GetString("Back");
         dialog.DefaultButton = ContentDialogButton.Primary;
         dialog.Content = new ConfirmWorkplaceSelectionDialog(viewModel, PageResourceLoader);
-        var result = await dialog.ShowAsync();
-        return result;
+        return await dialog.ShowAsync();
     }
 }

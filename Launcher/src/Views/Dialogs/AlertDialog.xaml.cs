@@ -19,12 +19,8 @@ public sealed partial class AlertDialog : Page
     {   
         this.InitializeComponent();
                
-        var AlertLine1 = alertLine1;
-        var AlertLine2 = alertLine2;
-        var AlertLine3 = alertLine3;
-
-        this.AlertLine1.Text = AlertLine1;
-        this.AlertLine2.Text = AlertLine2;
-        this.AlertLine3.Text = AlertLine3;
+        this.AlertLine1.Text = alertLine1;
+        this.AlertLine2.Text = alertLine2;
+        this.AlertLine3.Text = alertLine3;
     }
 }
