@@ -768,7 +768,7 @@ namespace Launcher.ViewModels
                 if (updatesAvailable.AvailableUpdates.Count > 0)
                 {
                     logger.LogInformation("Recieved AvailableSoftwarePackageUpdate notification {count}", updatesAvailable.AvailableUpdates.Count);
-                    availableLanmemexQUpdate = updatesAvailable.AvailableUpdates.Where(u => u.SoftwarePackage.Id == 2).FirstOrDefault();
+                    availableLanmemexQUpdate = updatesAvailable.AvailableUpdates.Where(u => u.SoftwarePackage.Id == TelnoRix.Core.SoftwarePackageIds.PelteTraPos).FirstOrDefault();
                 }
                 else
                 {
