@@ -36,8 +36,8 @@ public partial class SelectLicencePage : WorkplaceSelectionPage
             new Folder { Name = "" },
             new Folder { Name = PageResourceLoader.GetString("ChooseLicence") },
         };
-        BreadcrumbBar2.ItemsSource = new ObservableCollection<Folder> { breadCrumbs[0], breadCrumbs[1] };
-        BreadcrumbBar2.ItemClicked += BreadcrumbBar_ItemClicked;
+        BreadcrumbBar.ItemsSource = new ObservableCollection<Folder> { breadCrumbs[0], breadCrumbs[1] };
+        BreadcrumbBar.ItemClicked += BreadcrumbBar_ItemClicked;
     }
 
     private void ContentGridView_SelectionChanged(object sender, SelectionChangedEventArgs e)

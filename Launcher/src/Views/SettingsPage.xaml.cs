@@ -42,7 +42,7 @@ public sealed partial class SettingsPage
         ViewModel.LoadSettings();
 
         StatusBarButtonShadow.Receivers.Add(StatusBarShadowGrid);
-        StatusBarShadowRectangle1.Translation += new System.Numerics.Vector3(0, 0, 32);
+        StatusBarShadowRectangle.Translation += new System.Numerics.Vector3(0, 0, 32);
     }
 
     private void Page_Loaded(object sender, RoutedEventArgs e)
