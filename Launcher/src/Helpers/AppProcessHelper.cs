@@ -32,18 +32,18 @@ internal class AppProcessHelper
     /// The id comes from the other app instance; GetProcessById throws if that process has already
     /// exited.
     /// </summary>
-    internal static void SetForegroundWindow(int ProcessId)
+    internal static void SetForegroundWindow(int processId)
     {
-        IntPtr process = System.Diagnostics.Process.GetProcessById(ProcessId).MainWindowHandle;
+        IntPtr windowHandle = System.Diagnostics.Process.GetProcessById(processId).MainWindowHandle;
 
         // Get the icon status
-        if (IsIconic(process))
+        if (IsIconic(windowHandle))
         {
             // Restore if iconized (minimized)
-            ShowWindow(process, SW_RESTORE);
+            ShowWindow(windowHandle, SW_RESTORE);
         }
 
         // Finally bring it forwards
-        SetForegroundWindow(process);
+        SetForegroundWindow(windowHandle);
     }
 }
